@@ -1,0 +1,7 @@
+namespace CalculationBase.X_Interfaces
+{
+	public interface ICalculationBase
+	{
+		double Calculate();
+	}
+}

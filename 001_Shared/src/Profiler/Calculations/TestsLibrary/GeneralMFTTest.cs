@@ -1,0 +1,9 @@
+namespace CalculationBase.TestsLibrary
+{
+    public class GeneralMFTTest
+    {
+        public GeneralMFTTest()
+        {
+        }
+    }
+}

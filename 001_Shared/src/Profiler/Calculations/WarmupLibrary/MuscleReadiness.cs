@@ -1,0 +1,9 @@
+namespace CalculationBase.WarmupLibrary
+{
+    public class MuscleReadiness
+    {
+        public MuscleReadiness()
+        {
+        }
+    }
+}

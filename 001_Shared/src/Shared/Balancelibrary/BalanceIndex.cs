@@ -1,0 +1,10 @@
+namespace CalculationBase.BalanceLibrary
+{
+    public class BalanceIndex
+    {
+        public BalanceIndex()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace CalculationBase.CadenceLibrary
+{
+    class Cadence
+    {
+        public Cadence()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace CalculationBase.RelaxationLibrary
+{
+    public class MuscleRelaxation
+    {
+        public MuscleRelaxation()
+        {
+        
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace CalculationBase.RelaxationLibrary
+{
+    public class RelaxationIndex
+    {
+        public RelaxationIndex()
+        {
+
+        }
+    }
+}

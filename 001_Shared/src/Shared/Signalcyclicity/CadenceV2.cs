@@ -1,0 +1,10 @@
+namespace CalculationBase.SignalCyclicityLibrary
+{
+    public class CadenceV2
+    {
+        public CadenceV2()
+        {
+
+        }
+    }
+}

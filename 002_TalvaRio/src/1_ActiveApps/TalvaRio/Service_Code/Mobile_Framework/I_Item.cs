@@ -1,0 +1,7 @@
+namespace TalvaRio.Framework
+{
+    interface I_Item
+    {
+        int ID { get; set; }
+    }
+}

@@ -1,0 +1,77 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+using SQLite;
+
+using TalvaRio.Framework;
+
+namespace TalvaRio.Data
+{
+    class SamplesDatabase
+    {
+        public SQLiteConnection database;
+        static object locker = new object();
+		
+        public SamplesDatabase(SQLiteConnection conn)
+        {
+            database = conn;
+            database.CreateTable<DataRowItem>();
+        }
+
+        public IEnumerable<DataRowItem> GetItems()
+        {
+            lock (locker)
+            {
+                var items = (from i in database.Table<DataRowItem>() select i).ToList();
+
+                return items;
+            }
+        }
+        public IEnumerable<DataRowItem> GetItems(int entry)
+        {
+            lock (locker)
+            {
+                var items = database.Table<DataRowItem>().Where(i => i.MeasurementEntry.Equals(entry)).ToList();
+                
+                return items;
+            }
+        }
+
+        public DataRowItem GetItem(int id)
+        {
+            lock (locker)
+            {
+                var items = database.Table<DataRowItem>();
+                var item = items.FirstOrDefault(x => x.DataRowItemID == id);
+
+                return item;
+            }
+        }
+
+        internal void getSchema()
+        {
+        }
+        public int SaveItem(DataRowItem item)
+        {
+            lock (locker)
+            {
+                if (item.DataRowItemID != 0)
+                {
+                    database.Update(item);
+                    return item.DataRowItemID;
+                }
+
+                return database.Insert(item);
+            }
+        }
+
+        public int DeleteItem(int id)
+        {
+            lock (locker)
+            {
+                return database.Delete<DataRowItem>(id);
+            }
+        }
+    }
+}

@@ -1,0 +1,75 @@
+using System;
+using System.IO;
+using System.Collections.Generic;
+
+using Java.Interop;
+using SQLite;
+using TalvaRio.Framework;
+using TalvaRio.Data;
+using CalculationBase;
+
+namespace TalvaRio.DataAccess
+{
+    public class DeviceItemRepository
+	{
+        private DeviceItemDatabase db;
+
+        public static string DatabaseFilePath
+        {
+            get
+            {
+                var sqliteFilename = "zensaza_devices_v1.db";
+
+                var docsFolder = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
+
+                var path = Path.Combine(docsFolder, sqliteFilename);
+
+                return path;
+            }
+        }
+
+        internal void GetSchema()
+        {
+            db.getSchema();
+        }
+
+        public DeviceItemRepository()
+        {
+            try
+            {
+                var conn = new SQLiteConnection(DatabaseFilePath, true);
+                db = new DeviceItemDatabase(conn);
+                Console.WriteLine(DatabaseFilePath);
+            }
+            catch (Exception)
+            {
+                var test = "";
+            }
+        }
+
+        public MCellDeviceItem Get(int id)
+        {
+            return db?.GetItem(id);
+        }
+
+        public IEnumerable<MCellDeviceItem> GetAll()
+        {
+            return db?.GetItems();
+        }
+
+        public int Save(MCellDeviceItem item)
+        {
+            return db.SaveItem(item);
+        }
+
+        public int Delete(int id)
+        {
+            return db.DeleteItem(id);
+        }
+
+        public int DeleteAll()
+        {
+            return db.DeleteItems();
+        }
+    }
+}

@@ -1,0 +1,67 @@
+using System;
+using System.IO;
+using System.Collections.Generic;
+
+using Java.Interop;
+using SQLite;
+using TalvaRio.Framework;
+using TalvaRio.Data;
+
+namespace TalvaRio.DataAccess
+{
+    class MeasurementItemRepository
+    {
+        private MeasurementItemDatabase db;
+
+        public static string DatabaseFilePath
+        {
+            get
+            {
+                var sqliteFilename = "zensaza_data_v" + MeasurementItem.VERSION + ".db";
+
+                var docsFolder = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
+                var path = Path.Combine(docsFolder, sqliteFilename);
+
+                return path;
+            }
+        }
+
+        internal void GetSchema()
+        {
+            db.getSchema();
+        }
+
+        public MeasurementItemRepository()
+        {
+            try
+            {
+                var conn = new SQLiteConnection(DatabaseFilePath, true);
+                db = new MeasurementItemDatabase(conn);
+                Console.WriteLine(DatabaseFilePath);
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        public MeasurementItem GetMeasurement(int id)
+        {
+            return db?.GetItem(id);
+        }
+
+        public IEnumerable<MeasurementItem> GetMeasurements()
+        {
+            return db?.GetItems();
+        }
+
+        public int SaveMeasurement(MeasurementItem item)
+        {
+            return db.SaveItem(item);
+        }
+
+        public int DeleteMeasurement(int id)
+        {
+            return db.DeleteItem(id);
+        }
+    }
+}

@@ -1,0 +1,69 @@
+using System;
+using System.IO;
+using System.Collections.Generic;
+
+using Java.Interop;
+using SQLite;
+using TalvaRio.Framework;
+using TalvaRio.Data;
+
+namespace TalvaRio.DataAccess
+{
+    public class SamplesRepository
+    {
+        private SamplesDatabase db;
+
+        public static string DatabaseFilePath
+        {
+            get
+            {
+                var sqliteFilename = "zensaza_data_v" + MeasurementItem.VERSION + ".db";
+                var docsFolder = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
+                var path = Path.Combine(docsFolder, sqliteFilename);
+                return path;
+            }
+        }
+
+        internal void GetSchema()
+        {
+            db.getSchema();
+        }
+
+        public SamplesRepository()
+        {
+            try
+            {
+                var conn = new SQLiteConnection(DatabaseFilePath, true);
+                db = new SamplesDatabase(conn);
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        public DataRowItem GetItem(int id)
+        {
+            return db?.GetItem(id);
+        }
+
+        public IEnumerable<DataRowItem> GetItems()
+        {
+            return db?.GetItems();
+        }
+
+        public IEnumerable<DataRowItem> GetItems(int entry)
+        {
+            return db?.GetItems(entry);
+        }
+
+        public int SaveItem(DataRowItem item)
+        {
+            return db.SaveItem(item);
+        }
+
+        public int DeleteItem(int id)
+        {
+            return db.DeleteItem(id);
+        }
+    }
+}
