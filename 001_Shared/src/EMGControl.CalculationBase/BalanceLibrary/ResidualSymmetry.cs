@@ -1,4 +1,3 @@
-using CalculationBase.EMGLibrary;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,0 +1,46 @@
+using System.Threading.Tasks;
+using CalculationBase.SignalCyclicityLibrary;
+using CalculationBase.X_UtilsLibrary;
+using Xunit;
+
+namespace TalvaRio.Tests.CalculationBase
+{
+    public class CyclicityTests
+    {
+        [Fact]
+        public async Task ActivationProfile_GivesShareOfStrideBelowRelaxLevel()
+        {
+            var profile = new ActivationProfile();
+            string text = await profile.Calculate(await GaitData.Strides(new Strider()));
+
+            Assert.Contains("LQ: " + profile.Cyef[0] + " %", text);
+            Assert.All(profile.Cyef, share => Assert.InRange(share, 55, 75));
+            Assert.Equal(profile.Cyef[0], profile.Cyef[1], 1.0);
+        }
+
+        [Fact]
+        public async Task GluteusActivation_ComparesGlutesWithHams()
+        {
+            var activation = new GluteusActivation();
+            string text = await activation.Calculate(await GaitData.Strides(new Strider()));
+
+            Assert.Contains("Gluteus activation left: " + activation.Results[4] + " %", text);
+            Assert.InRange(activation.Results[0], 0.05, 0.95);
+            Assert.Equal(activation.Results[0], activation.Results[1], 0.02);
+            Assert.True(activation.Results[4] > 0);
+        }
+
+        [Fact]
+        public async Task ActivationOrder_TimesGlutesBeforeHams()
+        {
+            var order = new ActivationOrder();
+            var timeline = order.CalculateActivationOrderSync(await GaitData.Strides(new Strider()), 20);
+
+            Assert.StartsWith("Act. order;Left; Hams ; ", timeline.Item1);
+            Assert.EndsWith("OK AO.", timeline.Item1);
+            Assert.StartsWith("Act. order;Right;", timeline.Item2);
+            Assert.Equal(-80, order.ResultTimingGlutVsHams.Item1);
+            Assert.Equal(-80, order.ResultTimingGlutVsHams.Item2);
+        }
+    }
+}

@@ -1,0 +1,34 @@
+using System.Linq;
+using System.Threading.Tasks;
+using CalculationBase.X_UtilsLibrary;
+using Xunit;
+
+namespace TalvaRio.Tests.CalculationBase
+{
+    public class StriderTests
+    {
+        [Fact]
+        public async Task Start_ChopsOneStridePerGaitCycleOnEveryChannel()
+        {
+            var strider = new Strider();
+            var strides = await GaitData.Strides(strider);
+
+            Assert.Equal(29, strider.GetLastAnalysisCount());
+            Assert.All(strides, channel => Assert.Equal(29, channel.Count));
+            Assert.All(strides[0].Skip(1), stride => Assert.InRange(stride.LengthInSamples, 19, 21));
+            Assert.All(strides[0].Where(s => s.IsValidStride), stride => Assert.Equal(100, stride.NormalizedSamples.Count));
+            double[] frequency = strider.GetLastAnalysisFrequency();
+            Assert.Equal(100, frequency[1]);
+            Assert.Equal(0, frequency[4]);
+        }
+
+        [Fact]
+        public async Task Start_TellsWhatIsMissing()
+        {
+            var strider = new Strider();
+            Assert.StartsWith("Parameters not set!", await strider.Start());
+            strider.SetParameters(0, 0, 25);
+            Assert.StartsWith("Data not set!", await strider.Start());
+        }
+    }
+}
