@@ -2,7 +2,6 @@ using System;
 
 using Android.Runtime;
 using TalvaRio.Framework;
-using CalculationBase;
 
 namespace TalvaRio.Framework {
     public static class UIParams {

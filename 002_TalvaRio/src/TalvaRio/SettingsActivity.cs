@@ -6,7 +6,6 @@ using Android.Views;
 
 using Android.Util;
 
-using Android.Support.V4.Widget;
 using Android.Support.V4.View;
 using Android.Support.V4.App;
 

@@ -19,11 +19,7 @@ using TalvaRio.Debug;
 using TalvaRio.DataAccess;
 using TalvaRio.Framework.Bluetooth;
 
-using Calculation;
 using CalculationBase.X_UtilsLibrary;
-using CalculationBase.MLibrary;
-using CalculationBase.DatabaseConstants;
-using CalculationBase.Calculation.Calculations;
 
 
 using System.Timers;
@@ -33,8 +29,6 @@ using System.Threading.Tasks;
 
 using System.IO;
 using System.Net.Http;
-using TalvaRio.Framework.Utilities;
-using TalvaRio.Settings;
 
 namespace TalvaRio.Framework.ExerciseFunctions
 {

@@ -122,15 +122,18 @@ namespace TalvaRio
 			public const int common_google_signin_btn_text_light_focused = 2131165190;
 			public const int common_google_signin_btn_text_light_pressed = 2131165191;
 			public const int common_google_signin_btn_tint = 2131165208;
+			public const int green_500 = 2131165209;
 			public const int green_dark = 2131165200;
 			public const int green_temp = 2131165199;
 			public const int notification_action_color_filter = 2131165195;
 			public const int notification_icon_bg_color = 2131165196;
 			public const int notification_material_background_media_default_color = 2131165192;
 			public const int primary_text_default_material_dark = 2131165193;
+			public const int red_500 = 2131165210;
 			public const int ripple_material_light = 2131165197;
 			public const int secondary_text_default_material_dark = 2131165194;
 			public const int secondary_text_default_material_light = 2131165198;
+			public const int yellow_500 = 2131165211;
 		}
 
 		/// <summary>
@@ -344,23 +347,50 @@ namespace TalvaRio
 			public const int action_image = 2131296287;
 			public const int action_text = 2131296288;
 			public const int actions = 2131296303;
+			public const int address_text = 2131296416;
 			public const int adjust_height = 2131296263;
 			public const int adjust_width = 2131296264;
 			public const int @async = 2131296272;
+			public const int authButton = 2131296417;
 			public const int auto = 2131296269;
+			public const int Battery0Txt = 2131296418;
+			public const int Battery1Txt = 2131296419;
+			public const int Battery2Txt = 2131296420;
+			public const int Battery3Txt = 2131296421;
+			public const int BatteryCharge0Image = 2131296422;
+			public const int BatteryCharge1Image = 2131296423;
+			public const int BatteryCharge2Image = 2131296424;
+			public const int BatteryCharge3Image = 2131296425;
+			public const int BatteryNotCharge0Image = 2131296426;
+			public const int BatteryNotCharge1Image = 2131296427;
+			public const int BatteryNotCharge2Image = 2131296428;
+			public const int BatteryNotCharge3Image = 2131296429;
 			public const int batteryStatus = 2131296348;
 			public const int blocking = 2131296273;
+			public const int BodyPlace1 = 2131296430;
+			public const int BodyPlace2 = 2131296431;
+			public const int BodyPlace3 = 2131296432;
+			public const int BodyPlace4 = 2131296433;
+			public const int btnClearAll = 2131296434;
+			public const int btnClearDebugLog = 2131296435;
+			public const int btnListMbodies = 2131296436;
+			public const int btnSelectMbodies = 2131296437;
 			public const int buttonAddMarker = 2131296353;
+			public const int buttonDone = 2131296438;
+			public const int buttonDownload = 2131296439;
 			public const int buttonGo = 2131296280;
 			public const int buttonMCellConnected1 = 2131296349;
 			public const int buttonMCellConnected2 = 2131296350;
 			public const int buttonMCellConnected3 = 2131296351;
 			public const int buttonMCellConnected4 = 2131296352;
+			public const int buttonOpenFile = 2131296440;
 			public const int buttonProfile = 2131296282;
 			public const int buttonProtocols = 2131296283;
 			public const int buttonSettings = 2131296284;
 			public const int buttonStopExercise = 2131296342;
+			public const int buttonStopHR = 2131296441;
 			public const int buttonStopVerifyConnection = 2131296323;
+			public const int buttonWearHrdel = 2131296442;
 			public const int button_clear_log = 2131296408;
 			public const int button_discover_devices = 2131296406;
 			public const int button_exercise_alertLock = 2131296314;
@@ -368,16 +398,31 @@ namespace TalvaRio
 			public const int button_go_reconnect = 2131296392;
 			public const int button_go_setrtc = 2131296390;
 			public const int button_go_start = 2131296391;
+			public const int button_Reconnect = 2131296443;
 			public const int button_select_hrm = 2131296405;
 			public const int button_select_mcell = 2131296403;
 			public const int button_settings_delete_hr = 2131296413;
 			public const int button_settings_stop_hr = 2131296412;
+			public const int button_stop = 2131296444;
 			public const int button_summary_download_hr = 2131296399;
 			public const int button_summary_finish = 2131296400;
 			public const int button_summary_stop_hr = 2131296401;
 			public const int cancel_action = 2131296290;
 			public const int chronometer = 2131296298;
 			public const int dark = 2131296270;
+			public const int Device0Connection = 2131296445;
+			public const int Device0Name = 2131296446;
+			public const int Device1Connection = 2131296447;
+			public const int Device1Name = 2131296448;
+			public const int Device2Connection = 2131296449;
+			public const int Device2Name = 2131296450;
+			public const int Device3Connection = 2131296451;
+			public const int Device3Name = 2131296452;
+			public const int DeviceConnectingCountTxt = 2131296453;
+			public const int deviceItemFour = 2131296454;
+			public const int deviceItemOne = 2131296455;
+			public const int deviceItemThree = 2131296456;
+			public const int deviceItemTwo = 2131296457;
 			public const int end_padder = 2131296305;
 			public const int exercise_distance_value = 2131296315;
 			public const int exercise_gps_speed = 2131296308;
@@ -394,6 +439,7 @@ namespace TalvaRio
 			public const int exercise_zone_current = 2131296312;
 			public const int forever = 2131296274;
 			public const int freeSpace = 2131296346;
+			public const int goButton = 2131296458;
 			public const int go_full_battery_1 = 2131296355;
 			public const int go_full_battery_2 = 2131296361;
 			public const int go_full_battery_3 = 2131296367;
@@ -418,6 +464,7 @@ namespace TalvaRio
 			public const int linearLayout4 = 2131296336;
 			public const int linearLayout5 = 2131296378;
 			public const int linearLayout6 = 2131296385;
+			public const int listAppHistoryFiles = 2131296459;
 			public const int media_actions = 2131296292;
 			public const int none = 2131296265;
 			public const int normal = 2131296276;
@@ -426,25 +473,46 @@ namespace TalvaRio
 			public const int notification_main_column_container = 2131296294;
 			public const int pager_title_strip = 2131296344;
 			public const int pager_title_strip_settings = 2131296415;
+			public const int PairedDeviceFour = 2131296460;
+			public const int PairedDeviceOne = 2131296461;
+			public const int PairedDeviceThree = 2131296462;
+			public const int PairedDeviceTwo = 2131296463;
+			public const int progressBar = 2131296464;
 			public const int progressBar_go_start = 2131296393;
 			public const int progressbar_exercise_stop = 2131296341;
 			public const int rectangle_exercise_swipeable = 2131296343;
 			public const int rectangle_go_exercise = 2131296395;
 			public const int rectangle_settings_swipeable = 2131296414;
+			public const int RetryButton = 2131296465;
 			public const int right_icon = 2131296301;
 			public const int right_side = 2131296296;
+			public const int RTCButton = 2131296466;
+			public const int settingsButton = 2131296467;
 			public const int settings_fragment1 = 2131296402;
 			public const int settings_fragment2 = 2131296407;
 			public const int settings_fragment3 = 2131296409;
 			public const int settings_list_csv = 2131296410;
 			public const int space1 = 2131296389;
 			public const int standard = 2131296267;
+			public const int StatusButton1 = 2131296468;
+			public const int StatusButton2 = 2131296469;
+			public const int StatusButton3 = 2131296470;
+			public const int StatusButton4 = 2131296471;
 			public const int status_bar_latest_event_content = 2131296291;
 			public const int swipe_dismiss = 2131296394;
 			public const int swipe_dismiss_fr4 = 2131296321;
 			public const int tag_transition_group = 2131296259;
 			public const int text = 2131296260;
 			public const int text2 = 2131296261;
+			public const int textHeartRate = 2131296472;
+			public const int textSelectedItem = 2131296473;
+			public const int textView1 = 2131296474;
+			public const int textView2 = 2131296475;
+			public const int textView3 = 2131296476;
+			public const int textView4 = 2131296477;
+			public const int textViewDebugLog = 2131296478;
+			public const int textViewStartVersion = 2131296479;
+			public const int textView_seconds = 2131296480;
 			public const int text_exe_zensaza_logo_1 = 2131296325;
 			public const int text_exe_zensaza_logo_2 = 2131296329;
 			public const int text_exe_zensaza_logo_3 = 2131296333;
@@ -494,9 +562,15 @@ namespace TalvaRio
 			public const int time = 2131296297;
 			public const int title = 2131296262;
 			public const int totalTimer = 2131296347;
+			public const int tvResultId = 2131296481;
+			public const int tvResultTime = 2131296482;
 			public const int video = 2131296278;
 			public const int videoTextReminder = 2131296279;
 			public const int videoTimer = 2131296345;
+			public const int WearHR = 2131296483;
+			public const int wearHR = 2131296484;
+			public const int WearHRText = 2131296485;
+			public const int wearHRText = 2131296486;
 			public const int wide = 2131296268;
 		}
 
@@ -527,7 +601,10 @@ namespace TalvaRio
 			}
 
 			private Layout() {}
+			public const int Activity_Summary = 2130968605;
+			public const int ExerciseFragment4 = 2130968606;
 			public const int fragment_camera2_video = 2130968576;
+			public const int Go = 2130968607;
 			public const int Main = 2130968577;
 			public const int notification_action = 2130968578;
 			public const int notification_action_tombstone = 2130968579;
@@ -556,6 +633,9 @@ namespace TalvaRio
 			public const int Rectangle_Settings_Fragment_2 = 2130968602;
 			public const int Rectangle_Settings_Fragment_3 = 2130968603;
 			public const int RectangleSettingsSwipeable = 2130968604;
+			public const int Settings_s1Layout = 2130968608;
+			public const int Settings_s2Layout = 2130968609;
+			public const int Settings_s3Layout = 2130968610;
 		}
 
 		/// <summary>

@@ -5,14 +5,11 @@ using Android.Content;
 using Android.OS;
 using Android.Runtime;
 using Android.Support.V4.App;
-using Android.Support.V4.Content;
 using Android.Views;
 using Android.Widget;
 
 using Android.Support.V4.View;
-using TalvaRio.CustomPagerTabs;
 using System.Timers;
-using Android.Hardware.Usb;
 using Android.Content.PM;
 using TalvaRio.Framework;
 

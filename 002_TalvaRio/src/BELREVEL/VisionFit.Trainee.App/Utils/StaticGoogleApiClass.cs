@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using Android.Util;
 using System.Text;
 using Android.Widget;
-using Android.Support.V4.Graphics.Drawable;
 using Android.Graphics;
 using Android.OS;
 using Android.Runtime;

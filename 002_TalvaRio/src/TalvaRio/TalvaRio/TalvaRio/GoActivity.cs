@@ -16,14 +16,10 @@ using Android.Widget;
 using TalvaRio.Debug;
 using TalvaRio.Framework;
 using TalvaRio.Framework.Bluetooth;
-using TalvaRio.Framework.Persist.Database;
 using System.Threading;
 
 using Android.Gms.Common.Apis;
-using TalvaRio.Framework.Protocol;
 using Android.Views;
-using Android.Support.V4.Content;
-using Android.Provider;
 using Android.Gms.Wearable;
 using static Android.Gms.Wearable.DataClient;
 

@@ -1,7 +1,6 @@
 using Android.App;
 using Android.OS;
 using Android.Runtime;
-using Android.Support.V4.Widget;
 using Android.Views;
 using Android.Widget;
 using TalvaRio.Framework;

@@ -3,11 +3,9 @@ using System.IO;
 using Android.Util;
 using Java.IO;
 using Java.Lang;
-using Java.Nio.Channels;
 
 using TalvaRio.Debug;
 using TalvaRio.Framework;
-using Java.Interop;
 using Environment = Android.OS.Environment;
 using File = Java.IO.File;
 

@@ -2,11 +2,9 @@ using System;
 using System.IO;
 using System.Collections.Generic;
 
-using Java.Interop;
 using SQLite;
 using TalvaRio.Framework;
 using TalvaRio.Data;
-using CalculationBase;
 
 namespace TalvaRio.DataAccess
 {

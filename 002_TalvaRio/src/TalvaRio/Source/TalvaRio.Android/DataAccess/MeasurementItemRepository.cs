@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Collections.Generic;
 
-using Java.Interop;
 using SQLite;
 using TalvaRio.Framework;
 using TalvaRio.Data;

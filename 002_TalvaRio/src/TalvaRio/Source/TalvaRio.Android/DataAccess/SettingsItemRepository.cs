@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 
-using Java.Interop;
 using SQLite;
 using TalvaRio.Framework;
 using TalvaRio.Data;

@@ -31,6 +31,8 @@ namespace TalvaRio.Framework {
             }
         } 
 
+        public int RemainingChargePercent => GetBatteryPercetage();
+
         public BatteryStat Status {
             get {
                 try {

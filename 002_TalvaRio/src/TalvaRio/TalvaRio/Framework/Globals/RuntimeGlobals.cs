@@ -1,9 +1,7 @@
 using Android.Content;
 using Android.Content.PM;
 using Android.Graphics;
-using Android.Net;
 using Android.OS;
-using Android.Provider;
 using Android.Support.V4.App;
 using Android.Util;
 namespace TalvaRio.Framework {

@@ -1,6 +1,5 @@
 using System;
 using Android.OS;
-using Android.OS.Storage;
 using Android.Icu.Text;
 
 namespace TalvaRio.Framework {

@@ -3,11 +3,9 @@ using Android.App;
 using Android.Bluetooth;
 using Android.Content;
 using Android.Runtime;
-using Android.Support.V4.Content;
 using Android.Util;
 using Java.Lang;
 using Java.Util;
-using TalvaRio.Storage;
 namespace TalvaRio.Framework.Bluetooth
 {
     public class MeasurementGattCallback : BluetoothGattCallback

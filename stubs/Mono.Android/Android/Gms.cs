@@ -1,0 +1,280 @@
+// Stand-in for Xamarin.GooglePlayServices (Basement, Base, Wearable): GoogleApiClient and the Wearable
+// NodeApi/MessageApi over a link to the phone's simulated watch (StandIn.IWatch, held by stubs/Phone).
+// Only the members ErgoMobile calls; callbacks and answers are posted to the main thread.
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using Android.Content;
+using Android.Gms.Common;
+using Android.Gms.Common.Apis;
+using Android.Gms.Wearable;
+using Android.OS;
+using StandIn;
+
+namespace StandIn
+{
+    /// <summary>A simulated Wear OS watch: it gets each message and may answer one.</summary>
+    public interface IWatch
+    {
+        string NodeId { get; }
+
+        (string path, byte[] data)? Receive(string path, byte[] data);
+    }
+
+    /// <summary>The link to the paired watch, and the message listeners registered by the app.</summary>
+    public static class Wear
+    {
+        public static IWatch Watch { get; set; }
+        internal static readonly List<(GoogleApiClient client, IMessageApiMessageListener listener)> Listeners =
+            new List<(GoogleApiClient, IMessageApiMessageListener)>();
+        static int requestId;
+
+        internal static void Reset()
+        {
+            Watch = null;
+            Listeners.Clear();
+        }
+
+        internal static int Send(string nodeId, string path, byte[] data)
+        {
+            int request = ++requestId;
+            var answer = Watch.Receive(path, data);
+            if (answer is { } reply)
+            {
+                Device.Post(() =>
+                {
+                    foreach (var (_, listener) in Listeners.ToList())
+                        listener.OnMessageReceived(new MessageEvent(reply.path, reply.data, nodeId, request));
+                });
+            }
+            return request;
+        }
+
+        sealed class MessageEvent : Java.Lang.Object, IMessageEvent
+        {
+            readonly byte[] data;
+
+            public MessageEvent(string path, byte[] data, string sourceNodeId, int requestId)
+            {
+                Path = path;
+                this.data = data;
+                SourceNodeId = sourceNodeId;
+                RequestId = requestId;
+            }
+
+            public string Path { get; }
+            public int RequestId { get; }
+            public string SourceNodeId { get; }
+
+            public byte[] GetData() => data;
+        }
+    }
+}
+
+namespace Android.Gms.Common
+{
+    public class ConnectionResult : Java.Lang.Object
+    {
+    }
+}
+
+namespace Android.Gms.Common.Apis
+{
+    public class Api : Java.Lang.Object
+    {
+    }
+
+    public class Statuses : Java.Lang.Object
+    {
+        internal Statuses(int statusCode) { StatusCode = statusCode; }
+
+        public int StatusCode { get; }
+        public bool IsSuccess => StatusCode == 0;
+    }
+
+    public abstract class GoogleApiClient : Java.Lang.Object
+    {
+        public interface IConnectionCallbacks
+        {
+            void OnConnected(Bundle connectionHint);
+
+            void OnConnectionSuspended(int cause);
+        }
+
+        public interface IOnConnectionFailedListener
+        {
+            void OnConnectionFailed(ConnectionResult result);
+        }
+
+        public abstract bool IsConnected { get; }
+
+        public abstract void Connect();
+
+        public abstract void Disconnect();
+
+        public class Builder : Java.Lang.Object
+        {
+            readonly Client client = new Client();
+
+            public Builder(Context context) { }
+
+            public Builder AddApi(Api api) => this;
+
+            public Builder AddConnectionCallbacks(IConnectionCallbacks listener)
+            {
+                client.Callbacks.Add(listener);
+                return this;
+            }
+
+            public Builder AddOnConnectionFailedListener(IOnConnectionFailedListener listener) => this;
+
+            public GoogleApiClient Build() => client;
+        }
+
+        sealed class Client : GoogleApiClient
+        {
+            internal readonly List<IConnectionCallbacks> Callbacks = new List<IConnectionCallbacks>();
+            bool connected;
+
+            public override bool IsConnected => connected;
+
+            public override void Connect() => Device.Post(() =>
+            {
+                connected = true;
+                foreach (var callback in Callbacks) callback.OnConnected(null);
+            });
+
+            public override void Disconnect()
+            {
+                connected = false;
+                Wear.Listeners.RemoveAll(l => l.client == this);
+            }
+        }
+    }
+}
+
+namespace Android.Gms.Wearable
+{
+    public interface INode
+    {
+        string Id { get; }
+        string DisplayName { get; }
+    }
+
+    public interface IMessageEvent
+    {
+        string Path { get; }
+        int RequestId { get; }
+        string SourceNodeId { get; }
+
+        byte[] GetData();
+    }
+
+    public interface IMessageApiMessageListener
+    {
+        void OnMessageReceived(IMessageEvent messageEvent);
+    }
+
+    public interface INodeApiNodeListener
+    {
+        void OnPeerConnected(INode peer);
+
+        void OnPeerDisconnected(INode peer);
+    }
+
+    public interface INodeApiGetConnectedNodesResult
+    {
+        IList<INode> Nodes { get; }
+    }
+
+    public interface IMessageApiSendMessageResult
+    {
+        int RequestId { get; }
+        Statuses Status { get; }
+    }
+
+    public interface INodeApi
+    {
+        Task<INodeApiGetConnectedNodesResult> GetConnectedNodesAsync(GoogleApiClient client);
+
+        Task<Statuses> AddListenerAsync(GoogleApiClient client, INodeApiNodeListener listener);
+
+        Task<Statuses> RemoveListenerAsync(GoogleApiClient client, INodeApiNodeListener listener);
+    }
+
+    public interface IMessageApi
+    {
+        Task<Statuses> AddListenerAsync(GoogleApiClient client, IMessageApiMessageListener listener);
+
+        Task<Statuses> RemoveListenerAsync(GoogleApiClient client, IMessageApiMessageListener listener);
+
+        Task<IMessageApiSendMessageResult> SendMessageAsync(GoogleApiClient client, string nodeId, string path, byte[] data);
+    }
+
+    public abstract class DataClient : Java.Lang.Object
+    {
+    }
+
+    public static class WearableClass
+    {
+        public static Api API { get; } = new Api();
+        public static INodeApi NodeApi { get; } = new Nodes();
+        public static IMessageApi MessageApi { get; } = new Messages();
+
+        static readonly Task<Statuses> success = Task.FromResult(new Statuses(0));
+
+        sealed class Node : Java.Lang.Object, INode
+        {
+            public Node(string id) { Id = id; }
+
+            public string Id { get; }
+            public string DisplayName => Id;
+        }
+
+        sealed class Result : Java.Lang.Object, INodeApiGetConnectedNodesResult, IMessageApiSendMessageResult
+        {
+            public IList<INode> Nodes { get; set; }
+            public int RequestId { get; set; }
+            public Statuses Status { get; set; }
+        }
+
+        sealed class Nodes : INodeApi
+        {
+            public Task<INodeApiGetConnectedNodesResult> GetConnectedNodesAsync(GoogleApiClient client) =>
+                Task.FromResult<INodeApiGetConnectedNodesResult>(new Result
+                {
+                    Nodes = Wear.Watch == null ? new List<INode>() : new List<INode> { new Node(Wear.Watch.NodeId) },
+                    Status = new Statuses(0),
+                });
+
+            public Task<Statuses> AddListenerAsync(GoogleApiClient client, INodeApiNodeListener listener) => success;
+
+            public Task<Statuses> RemoveListenerAsync(GoogleApiClient client, INodeApiNodeListener listener) => success;
+        }
+
+        sealed class Messages : IMessageApi
+        {
+            public Task<Statuses> AddListenerAsync(GoogleApiClient client, IMessageApiMessageListener listener)
+            {
+                Wear.Listeners.Add((client, listener));
+                return success;
+            }
+
+            public Task<Statuses> RemoveListenerAsync(GoogleApiClient client, IMessageApiMessageListener listener)
+            {
+                Wear.Listeners.RemoveAll(l => l.client == client && l.listener == listener);
+                return success;
+            }
+
+            public Task<IMessageApiSendMessageResult> SendMessageAsync(GoogleApiClient client, string nodeId, string path, byte[] data)
+            {
+                bool delivered = Wear.Watch != null && Wear.Watch.NodeId == nodeId;
+                return Task.FromResult<IMessageApiSendMessageResult>(new Result
+                {
+                    RequestId = delivered ? Wear.Send(nodeId, path, data) : -1,
+                    Status = new Statuses(delivered ? 0 : 4000), // 4000: TARGET_NODE_NOT_CONNECTED
+                });
+            }
+        }
+    }
+}
