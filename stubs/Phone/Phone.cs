@@ -17,7 +17,6 @@ namespace Phone
 {
     public sealed class Phone
     {
-        readonly Dictionary<string, MCell> mcells = new Dictionary<string, MCell>();
         readonly List<string> heard = new List<string>();
 
         public const string Commands = "tap ID | hold ID SECONDS | item ID N | swipe | back | yes | no | wait SECONDS | screen"
@@ -131,7 +130,7 @@ namespace Phone
         /// <summary>An MCell comes into range (a new one, or one seen before coming back).</summary>
         public string MCellInRange(string name, string address, int battery)
         {
-            var mcell = mcells[name] = new MCell(name, address.ToUpperInvariant(), battery, heard);
+            var mcell = new MCell(name, address.ToUpperInvariant(), battery, heard);
             Device.Step(() => Air.Arrive(mcell));
             return Screen();
         }

@@ -26,6 +26,7 @@ namespace StandIn
         static Thread thread;
 
         public static Assembly App { get; private set; }
+        public static XElement Manifest { get; private set; }
         public static readonly List<Activity> Activities = new List<Activity>();
         public static readonly List<string> Toasts = new List<string>();
         public static readonly List<Exception> Errors = new List<Exception>();
@@ -50,6 +51,7 @@ namespace StandIn
                 Monitor.PulseAll(gate);
             }
             App = app;
+            Manifest = ReadXml("AndroidManifest.xml").Root;
             Activities.Clear();
             Toasts.Clear();
             Errors.Clear();
@@ -196,8 +198,6 @@ namespace StandIn
                 ?? throw new FileNotFoundException("resource not in the app package: " + name);
             return XDocument.Load(stream);
         }
-
-        public static XElement Manifest => ReadXml("AndroidManifest.xml").Root;
 
         static Type R(string kind) => App.GetTypes().First(t => t.Name == "Resource" && t.DeclaringType == null).GetNestedType(kind);
 

@@ -72,9 +72,7 @@ namespace TalvaRio.Tests.ErgoMobile
         {
             Phone.Launch();
             PairWatch("20261201-101500");
-            Phone.Tap("settingsButton");
-            Phone.Swipe();
-            Phone.Swipe();
+            OpenHistory();
 
             Assert.Contains("dialog \"Delete HR datafile?\"", Phone.Tap("buttonWearHrdel"));
             Assert.DoesNotContain("watch got", Phone.Dialog(false));
@@ -144,9 +142,7 @@ namespace TalvaRio.Tests.ErgoMobile
             string csv = WriteExercise("20261201-101500", start, 4);
             Phone.Launch();
             PairWatch("20261201-101500", start.AddSeconds(1) + ";72", start.AddSeconds(3) + ";80");
-            Phone.Tap("settingsButton");
-            Phone.Swipe();
-            Phone.Swipe();
+            OpenHistory();
             Phone.Item("listAppHistoryFiles", 0);
             Assert.Contains("watch got: /stop-activity", Phone.Tap("buttonOpenFile"));
 

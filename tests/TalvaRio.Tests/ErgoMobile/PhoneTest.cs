@@ -27,6 +27,14 @@ namespace TalvaRio.Tests.ErgoMobile
 
         protected string Exercises => Path.Combine(Home, "sdcard", "Documents", "Rensalia", "ergo-analysis");
 
+        /// <summary>Settings, swiped to its History page.</summary>
+        protected string OpenHistory()
+        {
+            Phone.Tap("settingsButton");
+            Phone.Swipe();
+            return Phone.Swipe();
+        }
+
         /// <summary>The screen's line for view <paramref name="id"/>.</summary>
         protected static string View(string screen, string id) =>
             screen.Split('\n').FirstOrDefault(l => l.StartsWith(id + " ")) ?? "";

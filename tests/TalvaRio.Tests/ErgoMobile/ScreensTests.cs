@@ -62,9 +62,7 @@ namespace TalvaRio.Tests.ErgoMobile
             WriteExercise("20261201-101500", new DateTime(2026, 12, 1, 10, 15, 1), 3);
             WriteExercise("20261202-090000", new DateTime(2026, 12, 2, 9, 0, 1), 3);
             Phone.Launch();
-            Phone.Tap("settingsButton");
-            Phone.Swipe();
-            string history = Phone.Swipe();
+            string history = OpenHistory();
             Assert.Contains("row 0 \"20261201-101500.csv\"", history);
             Assert.Contains("row 1 \"20261202-090000.csv\"", history);
 
@@ -91,9 +89,7 @@ namespace TalvaRio.Tests.ErgoMobile
         {
             WriteExercise("20261201-101500", new DateTime(2026, 12, 1, 10, 15, 1), 3);
             Phone.Launch();
-            Phone.Tap("settingsButton");
-            Phone.Swipe();
-            Phone.Swipe();
+            OpenHistory();
             Phone.Item("listAppHistoryFiles", 0);
             Phone.Tap("buttonOpenFile");
 
@@ -110,9 +106,7 @@ namespace TalvaRio.Tests.ErgoMobile
         {
             string csv = WriteExercise("20261201-101500", new DateTime(2026, 12, 1, 10, 15, 1), 3);
             Phone.Launch();
-            Phone.Tap("settingsButton");
-            Phone.Swipe();
-            Phone.Swipe();
+            OpenHistory();
             Phone.Item("listAppHistoryFiles", 0);
             File.Delete(csv);
 
