@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
@@ -25,6 +26,8 @@ namespace Phone
         /// <summary>Switches the phone on and starts the app's launcher activity.</summary>
         public string Launch()
         {
+            // the app's own files folder (MyDocuments, where its databases go), which Android makes for every app
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments, Environment.SpecialFolderOption.DoNotVerify));
             var app = Assembly.Load("TalvaRio");
             Device.Reset(app);
             var launcher = app.GetTypes().First(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);

@@ -136,7 +136,6 @@ namespace Android.Content.Res
     public class ColorStateList : Java.Lang.Object
     {
         internal string Name;
-        internal Android.Graphics.Color Color;
     }
 
     public class Resources : Java.Lang.Object
@@ -144,9 +143,8 @@ namespace Android.Content.Res
         public ColorStateList GetColorStateList(int id)
         {
             string name = Device.NameOf("Color", id);
-            var color = Device.ReadXml("Resources/values/colors.xml").Root.Elements("color")
-                .First(c => c.Attribute("name")?.Value == name);
-            return new ColorStateList { Name = name, Color = Android.Graphics.Color.ParseColor(color.Value.Trim()) };
+            Device.ReadXml("Resources/values/colors.xml").Root.Elements("color").First(c => c.Attribute("name")?.Value == name);
+            return new ColorStateList { Name = name };
         }
     }
 }

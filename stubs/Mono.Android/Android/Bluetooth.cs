@@ -299,7 +299,6 @@ namespace Android.Bluetooth.LE
 
     public enum ScanFailure
     {
-        AlreadyStarted = 1,
     }
 
     public enum ScanMode

@@ -21,21 +21,35 @@ namespace StandIn
         (string path, byte[] data)? Receive(string path, byte[] data);
     }
 
-    /// <summary>The link to the paired watch, and the message listeners registered by the app.</summary>
+    /// <summary>The link to the paired watch, and the message and node listeners registered by the app.</summary>
     public static class Wear
     {
-        public static IWatch Watch { get; set; }
-        internal static readonly List<(GoogleApiClient client, IMessageApiMessageListener listener)> Listeners =
-            new List<(GoogleApiClient, IMessageApiMessageListener)>();
+        static IWatch watch;
+        internal static readonly List<(GoogleApiClient client, object listener)> Listeners = new List<(GoogleApiClient, object)>();
         static int requestId;
+
+        /// <summary>The paired watch; pairing one tells the node listeners that it connected.</summary>
+        public static IWatch Watch
+        {
+            get => watch;
+            set
+            {
+                watch = value;
+                Device.Post(() =>
+                {
+                    foreach (var listener in Listeners.Select(l => l.listener).OfType<INodeApiNodeListener>().ToList())
+                        listener.OnPeerConnected(new Node(value.NodeId));
+                });
+            }
+        }
 
         internal static void Reset()
         {
-            Watch = null;
+            watch = null;
             Listeners.Clear();
         }
 
-        internal static int Send(string nodeId, string path, byte[] data)
+        internal static void Send(string path, byte[] data)
         {
             int request = ++requestId;
             var answer = Watch.Receive(path, data);
@@ -43,28 +57,32 @@ namespace StandIn
             {
                 Device.Post(() =>
                 {
-                    foreach (var (_, listener) in Listeners.ToList())
-                        listener.OnMessageReceived(new MessageEvent(reply.path, reply.data, nodeId, request));
+                    foreach (var listener in Listeners.Select(l => l.listener).OfType<IMessageApiMessageListener>().ToList())
+                        listener.OnMessageReceived(new MessageEvent(reply.path, reply.data, request));
                 });
             }
-            return request;
+        }
+
+        internal sealed class Node : Java.Lang.Object, INode
+        {
+            public Node(string id) { Id = id; }
+
+            public string Id { get; }
         }
 
         sealed class MessageEvent : Java.Lang.Object, IMessageEvent
         {
             readonly byte[] data;
 
-            public MessageEvent(string path, byte[] data, string sourceNodeId, int requestId)
+            public MessageEvent(string path, byte[] data, int requestId)
             {
                 Path = path;
                 this.data = data;
-                SourceNodeId = sourceNodeId;
                 RequestId = requestId;
             }
 
             public string Path { get; }
             public int RequestId { get; }
-            public string SourceNodeId { get; }
 
             public byte[] GetData() => data;
         }
@@ -158,14 +176,12 @@ namespace Android.Gms.Wearable
     public interface INode
     {
         string Id { get; }
-        string DisplayName { get; }
     }
 
     public interface IMessageEvent
     {
         string Path { get; }
         int RequestId { get; }
-        string SourceNodeId { get; }
 
         byte[] GetData();
     }
@@ -189,7 +205,6 @@ namespace Android.Gms.Wearable
 
     public interface IMessageApiSendMessageResult
     {
-        int RequestId { get; }
         Statuses Status { get; }
     }
 
@@ -223,18 +238,21 @@ namespace Android.Gms.Wearable
 
         static readonly Task<Statuses> success = Task.FromResult(new Statuses(0));
 
-        sealed class Node : Java.Lang.Object, INode
+        static Task<Statuses> Add(GoogleApiClient client, object listener)
         {
-            public Node(string id) { Id = id; }
+            Wear.Listeners.Add((client, listener));
+            return success;
+        }
 
-            public string Id { get; }
-            public string DisplayName => Id;
+        static Task<Statuses> Remove(GoogleApiClient client, object listener)
+        {
+            Wear.Listeners.RemoveAll(l => l.client == client && l.listener == listener);
+            return success;
         }
 
         sealed class Result : Java.Lang.Object, INodeApiGetConnectedNodesResult, IMessageApiSendMessageResult
         {
             public IList<INode> Nodes { get; set; }
-            public int RequestId { get; set; }
             public Statuses Status { get; set; }
         }
 
@@ -243,35 +261,27 @@ namespace Android.Gms.Wearable
             public Task<INodeApiGetConnectedNodesResult> GetConnectedNodesAsync(GoogleApiClient client) =>
                 Task.FromResult<INodeApiGetConnectedNodesResult>(new Result
                 {
-                    Nodes = Wear.Watch == null ? new List<INode>() : new List<INode> { new Node(Wear.Watch.NodeId) },
+                    Nodes = Wear.Watch == null ? new List<INode>() : new List<INode> { new Wear.Node(Wear.Watch.NodeId) },
                     Status = new Statuses(0),
                 });
 
-            public Task<Statuses> AddListenerAsync(GoogleApiClient client, INodeApiNodeListener listener) => success;
+            public Task<Statuses> AddListenerAsync(GoogleApiClient client, INodeApiNodeListener listener) => Add(client, listener);
 
-            public Task<Statuses> RemoveListenerAsync(GoogleApiClient client, INodeApiNodeListener listener) => success;
+            public Task<Statuses> RemoveListenerAsync(GoogleApiClient client, INodeApiNodeListener listener) => Remove(client, listener);
         }
 
         sealed class Messages : IMessageApi
         {
-            public Task<Statuses> AddListenerAsync(GoogleApiClient client, IMessageApiMessageListener listener)
-            {
-                Wear.Listeners.Add((client, listener));
-                return success;
-            }
+            public Task<Statuses> AddListenerAsync(GoogleApiClient client, IMessageApiMessageListener listener) => Add(client, listener);
 
-            public Task<Statuses> RemoveListenerAsync(GoogleApiClient client, IMessageApiMessageListener listener)
-            {
-                Wear.Listeners.RemoveAll(l => l.client == client && l.listener == listener);
-                return success;
-            }
+            public Task<Statuses> RemoveListenerAsync(GoogleApiClient client, IMessageApiMessageListener listener) => Remove(client, listener);
 
             public Task<IMessageApiSendMessageResult> SendMessageAsync(GoogleApiClient client, string nodeId, string path, byte[] data)
             {
                 bool delivered = Wear.Watch != null && Wear.Watch.NodeId == nodeId;
+                if (delivered) Wear.Send(path, data);
                 return Task.FromResult<IMessageApiSendMessageResult>(new Result
                 {
-                    RequestId = delivered ? Wear.Send(nodeId, path, data) : -1,
                     Status = new Statuses(delivered ? 0 : 4000), // 4000: TARGET_NODE_NOT_CONNECTED
                 });
             }

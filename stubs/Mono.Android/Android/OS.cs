@@ -246,7 +246,6 @@ namespace Android.Hardware
 
     public enum SensorStatus
     {
-        Unreliable = 0,
     }
 
     public class Sensor : Java.Lang.Object
@@ -279,9 +278,6 @@ namespace Android.Locations
 {
     public enum Availability
     {
-        OutOfService = 0,
-        TemporarilyUnavailable = 1,
-        Available = 2,
     }
 
     public class Address : Java.Lang.Object

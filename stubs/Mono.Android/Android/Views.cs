@@ -137,7 +137,6 @@ namespace Android.Views
             View view = element.Name.LocalName switch
             {
                 "LinearLayout" => new LinearLayout(context),
-                "FrameLayout" => new FrameLayout(context),
                 "TextView" => new TextView(context),
                 "Button" => new Button(context),
                 "ImageView" => new ImageView(context),
@@ -174,8 +173,6 @@ namespace Android.Widget
 
     public enum ChoiceMode
     {
-        None = 0,
-        Single = 1,
         Multiple = 2,
     }
 
@@ -222,11 +219,6 @@ namespace Android.Widget
     public class LinearLayout : ViewGroup
     {
         public LinearLayout(Context context) : base(context) { }
-    }
-
-    public class FrameLayout : ViewGroup
-    {
-        public FrameLayout(Context context) : base(context) { }
     }
 
     public interface IListAdapter
@@ -291,15 +283,13 @@ namespace Android.Widget
 
         public class ItemClickEventArgs : EventArgs
         {
-            public ItemClickEventArgs(AdapterView parent, View view, int position, long id)
+            public ItemClickEventArgs(View view, int position, long id)
             {
-                Parent = parent;
                 View = view;
                 Position = position;
                 Id = id;
             }
 
-            public AdapterView Parent { get; }
             public View View { get; }
             public int Position { get; }
             public long Id { get; }
@@ -331,7 +321,7 @@ namespace Android.Widget
         {
             var row = Adapter.GetView(position, null, this);
             if (ChoiceMode == ChoiceMode.Multiple) SetItemChecked(position, !IsItemChecked(position));
-            ItemClick?.Invoke(this, new ItemClickEventArgs(this, row, position, Adapter.GetItemId(position)));
+            ItemClick?.Invoke(this, new ItemClickEventArgs(row, position, Adapter.GetItemId(position)));
         }
     }
 

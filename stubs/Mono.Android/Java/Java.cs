@@ -70,7 +70,6 @@ namespace Java.Lang
 
     public class IllegalArgumentException : System.Exception
     {
-        public IllegalArgumentException(string message) : base(message) { }
     }
 
     public class ClassCastException : System.Exception

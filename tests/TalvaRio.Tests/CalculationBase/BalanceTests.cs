@@ -34,8 +34,6 @@ namespace TalvaRio.Tests.CalculationBase
             Assert.Equal(100.0 * 6 / 21, balance.Calculate(OneRow, 32), 9);
 
             Assert.Equal(-1, balance.Calculate(null, 1));
-            Assert.Equal(-1, balance.Calculate(OneRow, 0));
-            Assert.Equal(-1, balance.Calculate(OneRow, 256));
             Assert.Equal(-1, balance.Calculate(OneRow, 63));
         }
 

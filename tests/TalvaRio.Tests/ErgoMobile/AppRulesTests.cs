@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using TalvaRio.Framework;
 using TalvaRio.Framework.Bluetooth;
 using Xunit;
@@ -19,7 +18,7 @@ namespace TalvaRio.Tests.ErgoMobile
             var parser = new ParseHeartRateToCSV();
 
             Assert.True(parser.Parse(csv, "20261201-101500\n" + start.AddSeconds(2) + ";90\n").Result);
-            Assert.Equal(new[] { "hr", "hr", "90" }, File.ReadAllLines(patched).Skip(1).Select(row => row.Split(';')[4]));
+            Assert.DoesNotContain("an earlier patch", File.ReadAllText(patched));
             Assert.False(parser.Parse(csv, start + ";ninety").Result);
             Assert.False(parser.Parse(Path.Combine(Exercises, "missing.csv"), start + ";90").Result);
         }

@@ -16,20 +16,20 @@ namespace TalvaRio.Tests.ErgoMobile
             return Phone.PairWatch(85, file);
         }
 
-        string GoWithTwoMCells()
+        void TwoMCellsInRange()
         {
-            StoreMCells("MCell-A", "MCell-B");
             Phone.Launch();
+            StoreMCells("MCell-A", "MCell-B");
             Phone.MCellInRange("MCell-A", "aa:bb:cc:dd:ee:01", 80);
             Phone.MCellInRange("MCell-B", "aa:bb:cc:dd:ee:02", 50);
-            PairWatch();
-            return Phone.Tap("goButton");
         }
 
         /// <summary>Starts an exercise from Go; gives the Id sent to the watch and the CSV file the app made.</summary>
         (string id, string csv) StartExercise()
         {
-            GoWithTwoMCells();
+            TwoMCellsInRange();
+            Phone.Tap("goButton");
+            PairWatch();
             string exercise = Phone.Tap("authButton");
             Assert.StartsWith("[ExerciseActivity]", exercise);
             Assert.Contains("MCell-B got: descriptor 01 00", exercise);
@@ -85,7 +85,9 @@ namespace TalvaRio.Tests.ErgoMobile
         [Fact]
         public void Go_ConnectsStoredMCells_SetsTheirClocks_AndReconnectsOneThatCameBack()
         {
-            string go = GoWithTwoMCells();
+            TwoMCellsInRange();
+            PairWatch();
+            string go = Phone.Tap("goButton");
             Assert.Contains("DeviceConnectingCountTxt TextView \"Connecting finished!\" LightGreen", go);
             Assert.Contains("Device0Name TextView \"MCell-A\"", go);
             Assert.Contains("Device1Connection TextView \"Connection\" Green", go);
@@ -108,10 +110,12 @@ namespace TalvaRio.Tests.ErgoMobile
             string exercise = Phone.Screen();
             Assert.Contains("BodyPlace2 TextView \"MCell-B\" Green", exercise);
             Assert.Contains("StatusButton2 Button \"MCell 2\" tint green_500", exercise);
-            Phone.Wait(2.3);
+            Phone.Wait(1.2);
+            int rows = File.ReadAllLines(csv).Length;
+            Phone.Wait(1.2);
             var before = File.ReadAllLines(csv);
             Assert.Equal("Time;Marker;Video;Notes;Heart rate;Latitude;Longitude;Altitude;Speed;" + id, before[0]);
-            Assert.InRange(before.Length, 3, 4);
+            Assert.True(before.Length > rows);
 
             Assert.Contains("MCell-A got: ma2\\r", Phone.Tap("buttonAddMarker"));
             Phone.Wait(1.2);

@@ -20,7 +20,6 @@ namespace TalvaRio.Tests.ErgoMobile
 
         protected PhoneTest()
         {
-            Directory.CreateDirectory(Path.Combine(Home, "Documents"));
             Environment.SetEnvironmentVariable("HOME", Home);
             Environment.SetEnvironmentVariable("EXTERNAL_STORAGE", Path.Combine(Home, "sdcard"));
         }

@@ -33,8 +33,6 @@ namespace TalvaRio.Debug
         {
             lock (locker)
             {
-                if (mLogWriter == null)
-                    InitLog();
                 return mLogWriter.ReadLog();
             }
         }
@@ -43,8 +41,6 @@ namespace TalvaRio.Debug
         {
             lock (locker)
             {
-                if (mLogWriter == null)
-                    InitLog();
                 mLogWriter.ClearLog();
             }
         }

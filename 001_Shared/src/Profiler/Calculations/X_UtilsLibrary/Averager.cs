@@ -12,7 +12,7 @@ namespace CalculationBase.X_UtilsLibrary
 
         public Averager(int samplesToAverage)
         {
-            _samplesToAverage = Math.Max(1, samplesToAverage);
+            _samplesToAverage = samplesToAverage;
             for (int i = 0; i < 6; i++)
             {
                 _channels.Add(new Queue<int>());
