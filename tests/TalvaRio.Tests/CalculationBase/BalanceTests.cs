@@ -22,7 +22,8 @@ namespace TalvaRio.Tests.CalculationBase
             var rows = Enumerable.Range(0, 10).Select(i => new[] { i, 1 }).ToList();
             Assert.Equal(new List<double> { 81.8, 18.2 }, distribution.GetDistribution(rows, true));
             Assert.Equal(new List<double> { 9, 3 }, distribution.GetDistribution(rows, 2, 5, false));
-            Assert.Equal(new List<double> { 45, 10 }, distribution.GetDistribution(rows, 1, 5, false));
+            Assert.Equal(new List<double> { 10, 4 }, distribution.GetDistribution(rows, 1, 5, false));
+            Assert.Equal(new List<double> { 45, 10 }, distribution.GetDistribution(rows, false));
         }
 
         [Fact]

@@ -1,3 +1,4 @@
+using System;
 using System.Threading.Tasks;
 using CalculationBase.SignalCyclicityLibrary;
 using CalculationBase.X_UtilsLibrary;
@@ -34,13 +35,19 @@ namespace TalvaRio.Tests.CalculationBase
         public async Task ActivationOrder_TimesGlutesBeforeHams()
         {
             var order = new ActivationOrder();
-            var timeline = order.CalculateActivationOrderSync(await GaitData.Strides(new Strider()), 20);
+            var strides = await GaitData.Strides(new Strider());
+            var timeline = order.CalculateActivationOrderSync(strides, 20);
 
             Assert.StartsWith("Act. order;Left; Hams ; ", timeline.Item1);
             Assert.EndsWith("OK AO.", timeline.Item1);
             Assert.StartsWith("Act. order;Right;", timeline.Item2);
             Assert.Equal(-80, order.ResultTimingGlutVsHams.Item1);
             Assert.Equal(-80, order.ResultTimingGlutVsHams.Item2);
+
+            strides[4].Clear();
+            strides[5].Clear();
+            order.CalculateActivationOrderSync(strides, 20);
+            Assert.Equal(Tuple.Create(-1.0, -1.0), order.ResultTimingGlutVsHams);
         }
     }
 }

@@ -16,6 +16,11 @@ namespace TalvaRio.Tests.CalculationBase
             {
                 ["Average"] = 11, ["Median"] = 12, ["Max"] = 21, ["Min"] = 0, ["Total Muscle Load"] = 33, ["AverageAsMaMin"] = 3.6
             }, load);
+
+            rows.RemoveAt(2);
+            Assert.Equal(16.5, new MuscleLoad().CalculateAvgMedMaxMinAsDictionaryWhereSamplesAreHorizontal(25, 6, rows)["Median"]);
+            Assert.All(new MuscleLoad().CalculateAvgMedMaxMinAsDictionaryWhereSamplesAreHorizontal(25, 6, new List<int[]>()).Values,
+                value => Assert.Equal(-1, value));
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using CalculationBase.X_UtilsLibrary;
@@ -17,6 +18,7 @@ namespace TalvaRio.Tests.CalculationBase
             Assert.All(strides, channel => Assert.Equal(29, channel.Count));
             Assert.All(strides[0].Skip(1), stride => Assert.InRange(stride.LengthInSamples, 19, 21));
             Assert.All(strides[0].Where(s => s.IsValidStride), stride => Assert.Equal(100, stride.NormalizedSamples.Count));
+            Assert.Equal(6 * 29, strider.GetNormalizedStrideChannels().Count);
             double[] frequency = strider.GetLastAnalysisFrequency();
             Assert.Equal(100, frequency[1]);
             Assert.Equal(0, frequency[4]);
@@ -29,6 +31,11 @@ namespace TalvaRio.Tests.CalculationBase
             Assert.StartsWith("Parameters not set!", await strider.Start());
             strider.SetParameters(0, 0, 25);
             Assert.StartsWith("Data not set!", await strider.Start());
+
+            var rows = GaitData.Rows(600);
+            List<int> Channel(int n) => rows.Select(row => row[n]).ToList();
+            strider.SetData(Channel(0), Channel(1), Channel(2), Channel(3), Channel(4), Channel(5));
+            Assert.Equal("Success", await strider.Start());
         }
     }
 }

@@ -8,7 +8,7 @@ namespace CalculationBase.BalanceLibrary
     {
         public List<double> GetDistribution(List<int[]> data, bool getPercentualValues)
         {
-            return GetDistribution(data, -1, -1, true, getPercentualValues);
+            return GetDistribution(data, -1, -1, getPercentualValues, true);
         }
 
         public List<double> GetDistribution(List<int[]> data, int first, int last, bool getPercentualValues)
@@ -27,7 +27,7 @@ namespace CalculationBase.BalanceLibrary
             }
 
             List<int[]> tempData = new List<int[]>(data);
-            if (first > 1 && last > first)
+            if (first > -1 && last > first)
             {
                 tempData.RemoveRange(0, first);
                 if (last - first < tempData.Count)

@@ -218,9 +218,13 @@ namespace CalculationBase.BasicLibrary
         /// <returns>Median power output of muscles [μV]</returns>
         private double CalculateMedian(int samplingFrequency, int amountOfChannels, List<int> verticalData)
         {
+            if (verticalData.Count == 0)
+            {
+                return -1;
+            }
             verticalData.Sort();
             int i = Convert.ToInt32(verticalData.Count / 2);
-            return Math.Round((double)verticalData[i] * 1, 1);
+            return Math.Round(((double)verticalData[i] + verticalData[(verticalData.Count - 1) / 2]) / 2, 1);
         }
 
         /// <summary>
@@ -232,6 +236,10 @@ namespace CalculationBase.BasicLibrary
         /// <returns>Average power output of muscles [μV]</returns>
         private double CalculateAverage(int samplingFrequency, int amountOfChannels, List<int> verticalData)
         {
+            if (verticalData.Count == 0)
+            {
+                return -1;
+            }
             return Math.Round(verticalData.Average() * 1, 1);
         }
 

@@ -281,7 +281,7 @@ namespace CalculationBase.SignalCyclicityLibrary
 
             var tupleReturn = new Tuple<string, string>(retStringSide1, retStringSide7);
 
-            ResultTimingGlutVsHams = TimingInMilliseconds((avgSide1Glutes - avgSide1Hams), (avgSide2Glutes - avgSide2Hams));
+            ResultTimingGlutVsHams = TimingInMilliseconds(avgSide1Glutes == -1 || avgSide1Hams == -1 ? -1 : (avgSide1Glutes - avgSide1Hams), avgSide2Glutes == -1 || avgSide2Hams == -1 ? -1 : (avgSide2Glutes - avgSide2Hams));
             return tupleReturn;
         }
 

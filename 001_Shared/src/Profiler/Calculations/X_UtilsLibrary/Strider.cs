@@ -347,6 +347,8 @@ namespace CalculationBase.X_UtilsLibrary
             _fourChannel = data4;
             _fiveChannel = data5;
             _sixChannel = data6;
+
+            IsDataSet = true;
         }
 
         public async Task<bool> DoChopToStrides()
@@ -378,6 +380,7 @@ namespace CalculationBase.X_UtilsLibrary
             bool result = false;
             await Task.Run(() =>
             {
+                normalizedList = new List<List<int>>();
                 if (_oneStrides.Count >= 1)
                     TimeNormalize(_oneStrides, _oneChannel);
                 if (_twoStrides.Count >= 1)
@@ -815,7 +818,6 @@ namespace CalculationBase.X_UtilsLibrary
         private void TimeNormalize(List<Stride> strides, List<int> data)
         {
 
-            normalizedList = new List<List<int>>();
             bool breaker = false;
             for (int i = 0; i < strides.Count; i++)
             {
