@@ -241,6 +241,9 @@ namespace Android.Widget
         public abstract long GetItemId(int position);
 
         public abstract View GetView(int position, View convertView, ViewGroup parent);
+
+        /// <summary>Nothing to redraw: a list reads its adapter each time the screen is shown.</summary>
+        public void NotifyDataSetChanged() { }
     }
 
     public abstract class BaseAdapter<T> : BaseAdapter
@@ -302,7 +305,19 @@ namespace Android.Widget
 
         public ListView(Context context) : base(context) { }
 
-        public IListAdapter Adapter { get; set; }
+        IListAdapter adapter;
+
+        /// <summary>A new adapter clears the check states, as Android's setAdapter does.</summary>
+        public IListAdapter Adapter
+        {
+            get => adapter;
+            set
+            {
+                adapter = value;
+                checks.Clear();
+            }
+        }
+
         public ChoiceMode ChoiceMode { get; set; }
         public int CheckedItemCount => checks.Count(c => c.Value);
 

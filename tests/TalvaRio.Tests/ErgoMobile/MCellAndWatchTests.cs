@@ -33,7 +33,8 @@ namespace TalvaRio.Tests.ErgoMobile
             string exercise = Phone.Tap("authButton");
             Assert.StartsWith("[ExerciseActivity]", exercise);
             Assert.Contains("MCell-B got: descriptor 01 00", exercise);
-            Assert.Contains("MCell-B got: om62620\\r", exercise);
+            Assert.Contains("MCell-A got: om62620\\r", exercise);
+            Assert.Contains("MCell-B got: om4\\r", exercise);
             string id = Regex.Match(exercise, @"watch got: /start-activity (\S+)").Groups[1].Value;
             string csv = Regex.Match(exercise, @"toast: Data file created: (\S+)").Groups[1].Value;
             return (id, csv);
@@ -47,13 +48,14 @@ namespace TalvaRio.Tests.ErgoMobile
             Phone.MCellInRange("Headset", "aa:bb:cc:dd:ee:09", 90);
             Phone.Tap("settingsButton");
             Phone.Tap("btnListMbodies");
-            foreach (int n in new[] { 2, 3, 4, 5 })
+            foreach (int n in new[] { 2, 3, 4 })
                 Phone.MCellInRange("mcell-" + n, "aa:bb:cc:dd:ee:0" + n, 90);
             string list = Phone.Screen();
-            Assert.Contains("row 4 \"mcell-5\"", list);
+            Assert.Contains("row 3 \"mcell-4\"", list);
             Assert.DoesNotContain("Headset", list);
 
             for (int row = 0; row < 4; row++) Phone.Item("list", row);
+            Phone.MCellInRange("mcell-5", "aa:bb:cc:dd:ee:05", 90);
             string fifth = Phone.Item("list", 4);
             Assert.Contains("toast: Cannot select more than four MCells", fifth);
             Assert.Contains("row 4 \"mcell-5\"\n", fifth + "\n");
@@ -101,6 +103,17 @@ namespace TalvaRio.Tests.ErgoMobile
 
             Assert.Contains("Device1Connection TextView \"Connection\" Red", Phone.Drop("MCell-B"));
             Assert.Contains("Device1Connection TextView \"Connection\" Green", Phone.MCellInRange("MCell-B", "aa:bb:cc:dd:ee:02", 50));
+
+            Phone.Back();
+            Phone.Drop("MCell-B");
+            Assert.Contains("DeviceConnectingCountTxt TextView \"Connecting to 1 devices...\" Yellow", Phone.Tap("goButton"));
+            Phone.Tap("RetryButton");
+            int connects() => Regex.Matches(File.ReadAllText(Path.Combine(Exercises, "log.txt")), "MCell-B Connected!").Count;
+            int before = connects();
+            Phone.MCellInRange("MCell-B", "aa:bb:cc:dd:ee:02", 50);
+            Assert.Equal(before + 1, connects());
+            Phone.Drop("MCell-A");
+            Assert.Contains("Device0Connection TextView \"Connection\" Green", Phone.MCellInRange("MCell-A", "aa:bb:cc:dd:ee:01", 80));
         }
 
         [Fact]

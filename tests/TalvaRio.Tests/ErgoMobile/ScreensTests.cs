@@ -39,10 +39,15 @@ namespace TalvaRio.Tests.ErgoMobile
         {
             Phone.Launch();
             StoreMCells("MCell-A", "MCell-B");
+            var settings = new SettingsItemManager();
+            SettingsItem selection = settings.GetSettings();
+            selection.SelectedMCellID1 = 0;
+            settings.SetSettings(selection);
             Phone.Tap("settingsButton");
 
             Assert.Contains("toast: Selected MCells reset!", Phone.Tap("btnClearAll"));
             Assert.Empty(new MCellDeviceItemManager().GetDevices());
+            Assert.Equal(-1, new SettingsItemManager().GetSettings().SelectedMCellID1);
         }
 
         [Fact]

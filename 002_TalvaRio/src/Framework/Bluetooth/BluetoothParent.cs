@@ -70,7 +70,7 @@ namespace TalvaRio.Framework.Bluetooth
                     startMCellMemoryStore = false;
                 }
 
-                Init(i, context, true, startMCellMemoryStore);
+                Init(i, context, startMCellMemoryStore, true);
 
                 Logger.WriteLog("Init GATT for: " + mcellList[i].DeviceName);
             }
@@ -98,7 +98,7 @@ namespace TalvaRio.Framework.Bluetooth
                     devicesToConnect.Add(devices[position]);
 
                     DataParser.Add(new ByteParser());
-                    measurementGattCallback.Add(new MeasurementGattCallback(MEASUREMENT_START_MEMORY_STORE));
+                    measurementGattCallback.Add(new MeasurementGattCallback(startMCellMemoryStore ? MEASUREMENT_START_MEMORY_STORE : MEASUREMENT_START));
             }
         }
 
@@ -154,6 +154,7 @@ namespace TalvaRio.Framework.Bluetooth
 
                 if (connected[position] == false && gattList.Count > position)
                 {
+                    gattList[position]?.Close();
                     gattList[position] = null;
 
                     gattList[position] = devicesToConnect[position].ConnectGatt(mcontext, true, measurementGattCallback[position]);
@@ -198,6 +199,7 @@ namespace TalvaRio.Framework.Bluetooth
                     
                     TalvaRio.Debug.Logger.WriteLog("-- GATT DISCONNECTED -- : " + item.Device.Name);
                 }
+                item.Close();
 
                 counter++;
             }

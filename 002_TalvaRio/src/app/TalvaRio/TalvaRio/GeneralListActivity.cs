@@ -106,7 +106,7 @@ namespace TalvaRio
                     newDevice.DeviceName = record.DeviceName;
 
                     items.Add(newDevice);
-                    ListAdapter = new HomeScreenAdapter(this, items);
+                    ((HomeScreenAdapter)ListAdapter).NotifyDataSetChanged();
 
 
                     SettingsItemRepository repository = new SettingsItemRepository();

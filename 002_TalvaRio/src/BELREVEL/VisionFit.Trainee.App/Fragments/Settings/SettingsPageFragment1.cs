@@ -47,6 +47,7 @@ namespace TalvaRio
 				mSettings.SelectedMCellID2 = -1;
 				mSettings.SelectedMCellID3 = -1;
 				mSettings.SelectedMCellID4 = -1;
+				mSettingsManager.SetSettings(mSettings);
 
 				//-> delete all MCells from internal database
 				mDevManager.DeleteAllDevices();
