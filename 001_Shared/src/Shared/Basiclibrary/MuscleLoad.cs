@@ -222,9 +222,7 @@ namespace CalculationBase.BasicLibrary
             {
                 return -1;
             }
-            verticalData.Sort();
-            int i = Convert.ToInt32(verticalData.Count / 2);
-            return Math.Round(((double)verticalData[i] + verticalData[(verticalData.Count - 1) / 2]) / 2, 1);
+            return Math.Round(GetMedian(verticalData.ToArray()) * 1, 1);
         }
 
         /// <summary>
