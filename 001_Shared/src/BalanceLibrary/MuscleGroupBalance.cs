@@ -11,7 +11,7 @@ namespace CalculationBase.BalanceLibrary
 
         public List<double> Calculate(int firstChannelIndex, int secondChannelIndex, List<int[]> data, bool isPercentual)
         {
-            List<double> resultInningDict = new List<double>(2) { -1, -1 };
+            List<double> result = new List<double>(2) { -1, -1 };
 
             List<int> p = new List<int>();
             List<int> d = new List<int>();
@@ -36,13 +36,13 @@ namespace CalculationBase.BalanceLibrary
                     calc2 = calc2 * 100;
                 }
 
-                resultInningDict = new List<double>();
-                resultInningDict.Add(calc);
-                resultInningDict.Add(calc2);
+                result = new List<double>();
+                result.Add(calc);
+                result.Add(calc2);
 
             }
 
-            return resultInningDict;
+            return result;
         }
 
     }

@@ -18,7 +18,7 @@ namespace CalculationBase.BalanceLibrary
 		public async Task<double> CalculateAsync(List<int[]> data, int ch1, int ch2)
 		{
 			List<int[]> verticalData = new();
-			foreach (var var in data[0])
+			foreach (var column in data[0])
 			{
 				verticalData.Add(new int[data.Count]);
 			}

@@ -32,7 +32,7 @@ namespace CalculationBase.BasicLibrary
         {
             Dictionary<string, double> dic = new Dictionary<string, double>();
 
-            double doubletVal;
+            double value;
 
             List<int> verticalData = new List<int>();
             List<int> verticalDataOfA = new List<int>();
@@ -40,8 +40,8 @@ namespace CalculationBase.BasicLibrary
             int count = 0;
             foreach (int[] item in data) // create vertical rows
             {
-                int ms = item.Sum();
-                verticalData.Add(ms);
+                int sum = item.Sum();
+                verticalData.Add(sum);
                 count++;
             }
 
@@ -49,42 +49,42 @@ namespace CalculationBase.BasicLibrary
             {
                 foreach (var item in data)
                 {
-                    int ms = 0;
+                    int sum = 0;
                     for (int i = 0; i < item.Length; i++)
                     {
                         if (i < 4)
                         {
-                            ms = ms + item[i];
+                            sum = sum + item[i];
                         }
                     }
-                    verticalDataOfA.Add(ms);
+                    verticalDataOfA.Add(sum);
                     count++;
                 }
             }
 
             // calculate average
-            doubletVal = CalculateAverage(samplingFrequency, amountOfChannels, verticalData);
-            dic.Add("Average", doubletVal);
+            value = CalculateAverage(samplingFrequency, amountOfChannels, verticalData);
+            dic.Add("Average", value);
 
             // calculate median
-            doubletVal = CalculateMedian(samplingFrequency, amountOfChannels, verticalData);
-            dic.Add("Median", doubletVal); 
+            value = CalculateMedian(samplingFrequency, amountOfChannels, verticalData);
+            dic.Add("Median", value); 
 
             // calculate Max
-            doubletVal = CalculateMax(samplingFrequency, amountOfChannels, verticalData);
-            dic.Add("Max", doubletVal);
+            value = CalculateMax(samplingFrequency, amountOfChannels, verticalData);
+            dic.Add("Max", value);
 
             // calculate Min
-            doubletVal = CalculateMin(samplingFrequency, amountOfChannels, verticalData);
-            dic.Add("Min", doubletVal);
+            value = CalculateMin(samplingFrequency, amountOfChannels, verticalData);
+            dic.Add("Min", value);
 
             // calculate Total
-            doubletVal = CalculateTotalMuscleLoad(samplingFrequency, amountOfChannels, verticalData);
-            dic.Add("Total Muscle Load", doubletVal);
+            value = CalculateTotalMuscleLoad(samplingFrequency, amountOfChannels, verticalData);
+            dic.Add("Total Muscle Load", value);
 
             //calculate asMaMin
-            doubletVal = CalculateAverageAsMaMin(samplingFrequency, amountOfChannels, verticalDataOfA);
-            dic.Add("AverageAsMaMin", doubletVal);
+            value = CalculateAverageAsMaMin(samplingFrequency, amountOfChannels, verticalDataOfA);
+            dic.Add("AverageAsMaMin", value);
 
             return dic;
         }

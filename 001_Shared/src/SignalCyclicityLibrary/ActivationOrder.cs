@@ -51,7 +51,7 @@ namespace CalculationBase.SignalCyclicityLibrary
                         if (j.IsValidStride && j.Samples.Count > 8)
                         {
                             sideOneGlutesInMs.Add(j.LengthInMs);
-                            for (int i = Convert.ToInt32(j.Samples.Count / 3); i < j.Samples.Count - 2; i++)
+                            for (int i = j.Samples.Count / 3; i < j.Samples.Count - 2; i++)
                             {
                                 if (j.Samples[i] > absoluteRelaxValue)
                                 {
@@ -71,7 +71,7 @@ namespace CalculationBase.SignalCyclicityLibrary
                         if (j.IsValidStride && j.Samples.Count > 8)
                         {
                             sideTwoGlutesInMs.Add(j.LengthInMs);
-                            for (int i = Convert.ToInt32(j.Samples.Count / 2); i < j.Samples.Count - 2; i++)
+                            for (int i = j.Samples.Count / 2; i < j.Samples.Count - 2; i++)
                             {
                                 if (j.Samples[i] > absoluteRelaxValue)
                                 {
@@ -90,7 +90,7 @@ namespace CalculationBase.SignalCyclicityLibrary
                     {
                         if (j.IsValidStride && j.Samples.Count > 8)
                         {
-                            for (int i = Convert.ToInt32(j.Samples.Count - 8); i < j.Samples.Count - 2; i++)
+                            for (int i = j.Samples.Count - 8; i < j.Samples.Count - 2; i++)
                             {
                                 if (j.Samples[i] > 25)
                                 {
@@ -111,7 +111,7 @@ namespace CalculationBase.SignalCyclicityLibrary
                     {
                         if (j.IsValidStride && j.Samples.Count > 8)
                         {
-                            for (int i = Convert.ToInt32(j.Samples.Count - 8); i < j.Samples.Count - 2; i++)
+                            for (int i = j.Samples.Count - 8; i < j.Samples.Count - 2; i++)
                             {
                                 if (j.Samples[i] > 25)
                                 {
@@ -131,7 +131,7 @@ namespace CalculationBase.SignalCyclicityLibrary
                     {
                         if (j.IsValidStride && j.Samples.Count > 8)
                         {
-                            for (int i = Convert.ToInt32(j.Samples.Count - 8); i < j.Samples.Count - 2; i++)
+                            for (int i = j.Samples.Count - 8; i < j.Samples.Count - 2; i++)
                             {
                                 if (j.Samples[i] > 15)
                                 {
@@ -151,7 +151,7 @@ namespace CalculationBase.SignalCyclicityLibrary
                     {
                         if (j.IsValidStride && j.Samples.Count > 8)
                         {
-                            for (int i = Convert.ToInt32(j.Samples.Count - 8); i < j.Samples.Count - 2; i++)
+                            for (int i = j.Samples.Count - 8; i < j.Samples.Count - 2; i++)
                             {
                                 if (j.Samples[i] > 15)
                                 {
@@ -276,10 +276,10 @@ namespace CalculationBase.SignalCyclicityLibrary
 
 
             string retStringSide1 = MakeTimeLineOfActivationOrderForCSV("Left", avgSide1, avgSide1Hams, avgSide1Glutes);
-            string retStringSide7 = MakeTimeLineOfActivationOrderForCSV("Right", avgSide2, avgSide2Hams, avgSide2Glutes);
+            string retStringSide2 = MakeTimeLineOfActivationOrderForCSV("Right", avgSide2, avgSide2Hams, avgSide2Glutes);
 
 
-            var tupleReturn = new Tuple<string, string>(retStringSide1, retStringSide7);
+            var tupleReturn = new Tuple<string, string>(retStringSide1, retStringSide2);
 
             ResultTimingGlutVsHams = TimingInMilliseconds(avgSide1Glutes == -1 || avgSide1Hams == -1 ? -1 : (avgSide1Glutes - avgSide1Hams), avgSide2Glutes == -1 || avgSide2Hams == -1 ? -1 : (avgSide2Glutes - avgSide2Hams));
             return tupleReturn;

@@ -46,7 +46,7 @@ namespace CalculationBase.X_UtilsLibrary
         public int TimeNormalizationN;
         public int SamplingRate;
         public int MinimumPeakAmplitude;
-        public int MinimumRelaxAmplitude = 20;
+        public int MinimumRelaxAmplitude = DEFAULT_MIN_RELAX_AMPLITUDE;
         int _globalThresholdForContactPointEvaluation;
 
         bool ExtractFromQuads;
@@ -584,10 +584,10 @@ namespace CalculationBase.X_UtilsLibrary
                         singlePeakStride.PeakAmplitude = singlePeakStride.Samples.Max();
                         singlePeakStride.RelaxLevelAmplitude = MinimumRelaxAmplitude;
 
-                        singlePeakStride.LengthInMs = (singlePeakStride.Samples.Count) * Convert.ToInt32(1000 / Hz);
+                        singlePeakStride.LengthInMs = (singlePeakStride.Samples.Count) * (1000 / Hz);
                         singlePeakStride.ContactPhaseIndexesInSamples = GetContactTime(singlePeakStride);
 
-                        singlePeakStride.ContactDuration = (singlePeakStride.ContactPhaseIndexesInSamples.Count - 1) * Convert.ToInt32(1000 / Hz);
+                        singlePeakStride.ContactDuration = (singlePeakStride.ContactPhaseIndexesInSamples.Count - 1) * (1000 / Hz);
 
                         if (singlePeakStride.ContactPhaseIndexesInSamples.Count > 0)
                             singlePeakStride.ContactStartIndex = singlePeakStride.ContactPhaseIndexesInSamples[0];
@@ -762,7 +762,7 @@ namespace CalculationBase.X_UtilsLibrary
                 middleIndex = absoluteStartIndex + 11;
             }
 
-            for (int i = absoluteStartIndex; i < Convert.ToInt32(middleIndex); i++)
+            for (int i = absoluteStartIndex; i < middleIndex; i++)
             {
                 if (channelData.Count > absoluteEndIndex &&
                     i > 0 &&
@@ -786,8 +786,8 @@ namespace CalculationBase.X_UtilsLibrary
 
             if (candidates.Count > 0)
             {
-                int toTe = channelData.Skip(candidates.Max()).Take(4).Min();
-                result = channelData.IndexOf(toTe, candidates.Max()) - absoluteStartIndex;
+                int lowest = channelData.Skip(candidates.Max()).Take(4).Min();
+                result = channelData.IndexOf(lowest, candidates.Max()) - absoluteStartIndex;
                 if (result < 0)
                 {
                     result = 0;
@@ -797,8 +797,8 @@ namespace CalculationBase.X_UtilsLibrary
             {
                 if (channelData.Skip(absoluteStartIndex).Take(6).Max() > _globalThresholdForContactPointEvaluation)
                 {
-                    int toTe = channelData.Skip(absoluteStartIndex).Take(6).Min();
-                    result = channelData.IndexOf(toTe,
+                    int lowest = channelData.Skip(absoluteStartIndex).Take(6).Min();
+                    result = channelData.IndexOf(lowest,
                         absoluteStartIndex)
                         - absoluteStartIndex;
                     if (result < 0)
@@ -866,7 +866,7 @@ namespace CalculationBase.X_UtilsLibrary
                             //define function for fitting
 
                             PolyFit pf = new PolyFit(x1, y, 10);
-                            List<int> smallSmile = pf.Fit(x1).Select(p => (int)p).ToList();
+                            List<int> fittedSamples = pf.Fit(x1).Select(p => (int)p).ToList();
                             double part = Convert.ToDouble(fitDiff) / strideData.Count;
                             double psum = 0;
                             int index = 0;
@@ -880,12 +880,12 @@ namespace CalculationBase.X_UtilsLibrary
                                 
                                 while (psum >= 1)
                                 {
-                                    if (smallSmile.Count >= index + 1)
+                                    if (fittedSamples.Count >= index + 1)
                                     {
-                                        int lol = Convert.ToInt32((smallSmile[index - 1] - smallSmile[index]) / psum);
+                                        int step = Convert.ToInt32((fittedSamples[index - 1] - fittedSamples[index]) / psum);
                                         while (psum >= 1)
                                         {
-                                            smallSmile.Insert(index, smallSmile[index - 1] - lol);
+                                            fittedSamples.Insert(index, fittedSamples[index - 1] - step);
                                             index++;
                                             psum--;
                                         }
@@ -898,13 +898,13 @@ namespace CalculationBase.X_UtilsLibrary
                             }
 
                             // padding the remiaing samples if any by averaging
-                            while (smallSmile.Count < TimeNormalizationN)
+                            while (fittedSamples.Count < TimeNormalizationN)
                             {
-                                smallSmile.Add((smallSmile.Last() + smallSmile.First()) / 2);
+                                fittedSamples.Add((fittedSamples.Last() + fittedSamples.First()) / 2);
                             }
 
                             normalizedList.Add(normals);
-                            strides[i].NormalizedSamples = smallSmile;
+                            strides[i].NormalizedSamples = fittedSamples;
                         }
                     }
                 }
