@@ -128,9 +128,7 @@ namespace TalvaRio
                 return;
             }
 
-            var t = items[position].DeviceName;
-
-            Toast.MakeText(this, t + "\n SELECTED", ToastLength.Short).Show();
+            Toast.MakeText(this, items[position].DeviceName + "\n SELECTED", ToastLength.Short).Show();
 
             var pos = l.CheckedItemPositions;
 

@@ -137,7 +137,7 @@ namespace TalvaRio
             Log.Debug("WearCommunicationService", "OnMessageReceived() A message from the watch was received: " + messageEvent.RequestId
                  + " " + messageEvent.Path + " " + messageEvent.GetData().ToString());
 
-            if (messageEvent.Path.Equals("/hr-values"))
+            if (messageEvent.Path.Equals(StaticGoogleApiClass.HRValuesPath))
             {
                 RunOnUiThread(() =>
                 {
@@ -155,17 +155,17 @@ namespace TalvaRio
                     }
                 });
             }
-            else if (messageEvent.Path.Equals("/start-activity"))
+            else if (messageEvent.Path.Equals(StaticGoogleApiClass.StartActivityPath))
             {
                 Log.Debug("WearCommunicationService", "Start Activity ACK IN PHONE: " + System.Text.Encoding.Default.GetString(messageEvent.GetData()));
             }
-            else if (messageEvent.Path.Equals("/wear-battery-state"))
+            else if (messageEvent.Path.Equals(StaticGoogleApiClass.WearBatteryStatePath))
             {
                 string batteryString = System.Text.Encoding.Default.GetString(messageEvent.GetData());
                 UpdateWearConnectionUI(batteryString);
                 Log.Debug("WearCommunicationService", "Wear battery state message: " + batteryString);
             }
-            else if (messageEvent.Path.Equals("/count"))
+            else if (messageEvent.Path.Equals(StaticGoogleApiClass.CountPath))
             {
                 Log.Debug("WearCommunicationService", "Count value message: " + System.Text.Encoding.Default.GetString(messageEvent.GetData()));
             }
@@ -670,9 +670,7 @@ namespace TalvaRio
 
                 Thread.Sleep(100);
 
-                var rtcCommand = BluetoothParent.READ_MEM_COMMAND;
-
-                BluetoothParent.SendCommand(rtcCommand, index);
+                BluetoothParent.SendCommand(BluetoothParent.READ_MEM_COMMAND, index);
 
                 System.Threading.Thread.Sleep(20);
 
@@ -705,14 +703,14 @@ namespace TalvaRio
                     Android.Manifest.Permission.Vibrate,
                 };
 
-            if ((int)this.CheckSelfPermission(Android.Manifest.Permission.Vibrate) == (int)Android.Content.PM.Permission.Granted)
+            if (this.CheckSelfPermission(Android.Manifest.Permission.Vibrate) == Android.Content.PM.Permission.Granted)
             {
                 Log.Debug("permission", "Vibrate permission granted");
             }
             else
             {
                 RequestPermissions(permissions, 0);
-                if ((int)this.CheckSelfPermission(Android.Manifest.Permission.Vibrate) == (int)Android.Content.PM.Permission.Granted)
+                if (this.CheckSelfPermission(Android.Manifest.Permission.Vibrate) == Android.Content.PM.Permission.Granted)
                 {
                     Log.Debug("permission", "Vibrate permission granted");
                 }

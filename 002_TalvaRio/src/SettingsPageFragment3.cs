@@ -108,7 +108,7 @@ namespace TalvaRio
                 new AlertDialog.Builder(Context)
                         .SetTitle("Delete HR datafile?")
                         .SetMessage("Do you really want to delete heart rate data from wear?\n")
-                        .SetIcon(17301659)
+                        .SetIcon(Android.Resource.Drawable.IcDialogInfo)
                         .SetPositiveButton(Android.Resource.String.Yes, this)
                         .SetNegativeButton(Android.Resource.String.No, this)
                         .Show();
@@ -118,7 +118,7 @@ namespace TalvaRio
         public void OnClick(IDialogInterface dialog, int which)
         {
 
-            if (which == -1)
+            if (which == (int)DialogButtonType.Positive)
             {
                 // Delete hr data from wear:
                 mGoogleApi = new StaticGoogleApiClass();
@@ -165,8 +165,7 @@ namespace TalvaRio
 		private string GetCSVPath(string fileName)
 		{
 			// Select the parent directory that the "fileName" is located:
-            string path = "";
-            path = new Java.IO.File(Android.OS.Environment.GetExternalStoragePublicDirectory(Android.OS.Environment.DirectoryDocuments), "/Rensalia/ergo-analysis").Path;
+            string path = new Java.IO.File(Android.OS.Environment.GetExternalStoragePublicDirectory(Android.OS.Environment.DirectoryDocuments), "/Rensalia/ergo-analysis").Path;
 
             Java.IO.File parent = new Java.IO.File(path);
 			string parentFolder = "";
@@ -177,9 +176,7 @@ namespace TalvaRio
             }
 
 			string timestamp = new Java.IO.File(parent, parentFolder).Path;
-			string newFolder = new Java.IO.File(timestamp, fileName).Path;
-
-			return newFolder;
+			return new Java.IO.File(timestamp, fileName).Path;
 		}
 
 		private List<string> LoadCSVFiles()
@@ -190,8 +187,7 @@ namespace TalvaRio
             {
 				//parse wanted contents from subfolder .../ext/Documents/Rensalia/ergo-analysis/ 
 
-                string path = "";
-                path = new Java.IO.File(Android.OS.Environment.GetExternalStoragePublicDirectory(Android.OS.Environment.DirectoryDocuments), "/Rensalia/ergo-analysis").Path;
+                string path = new Java.IO.File(Android.OS.Environment.GetExternalStoragePublicDirectory(Android.OS.Environment.DirectoryDocuments), "/Rensalia/ergo-analysis").Path;
 
                 Java.IO.File dir = new Java.IO.File(path);
 

@@ -68,7 +68,7 @@ public class StaticGoogleApiClass : Java.Lang.Object, INodeApiNodeListener, Goog
 
     internal async void DoOnConnected()
     {
-		bool nodesOk = await SetNodes();
+		await SetNodes();
 
 		if (Context.GetType() == typeof(GoActivity))
         {
@@ -190,8 +190,7 @@ public class StaticGoogleApiClass : Java.Lang.Object, INodeApiNodeListener, Goog
 
         var idAsBytes = encoding.GetBytes(id);
 
-        var nodes = Nodes;
-        foreach (string node in nodes)
+        foreach (string node in Nodes)
         {
             var result = await WearableClass.MessageApi.SendMessageAsync(mGoogleApiClient, node, StartActivityPath, idAsBytes);
             Log.Debug(Tag, "Message sent async!: " + result.Status.StatusCode);
@@ -205,8 +204,7 @@ public class StaticGoogleApiClass : Java.Lang.Object, INodeApiNodeListener, Goog
     public async void SendStopActivityMessage(string id)
     {
         byte[] bytes = Encoding.Default.GetBytes(id);
-        var nodes = Nodes;
-        foreach (string node in nodes)
+        foreach (string node in Nodes)
         {
             var result = await WearableClass.MessageApi.SendMessageAsync(mGoogleApiClient, node, StopActivityPath, bytes);
 
@@ -219,8 +217,7 @@ public class StaticGoogleApiClass : Java.Lang.Object, INodeApiNodeListener, Goog
 
     public async void SendDeleteDataMessage()
     {
-        var nodes = Nodes;
-        foreach (string node in nodes)
+        foreach (string node in Nodes)
         {
             var result = await WearableClass.MessageApi.SendMessageAsync(mGoogleApiClient, node, DeleteAllPath, new byte[0]);
 
@@ -241,8 +238,7 @@ public class StaticGoogleApiClass : Java.Lang.Object, INodeApiNodeListener, Goog
     public async void SendRequestHeartRateMessage(string id)
     {
         byte[] bytes = Encoding.Default.GetBytes(id);
-        var nodes = Nodes;
-        foreach (string node in nodes)
+        foreach (string node in Nodes)
         {
             var result = await WearableClass.MessageApi.SendMessageAsync(mGoogleApiClient, node, RequestHeartRatePath, bytes);
 
@@ -255,8 +251,7 @@ public class StaticGoogleApiClass : Java.Lang.Object, INodeApiNodeListener, Goog
 
     public async void SendBatteryStateMessage()
     {
-        var nodes = Nodes;
-        foreach (string node in nodes)
+        foreach (string node in Nodes)
         {
             var result = await WearableClass.MessageApi.SendMessageAsync(mGoogleApiClient, node, WearBatteryStatePath, new byte[0]);
 

@@ -74,14 +74,13 @@ namespace TalvaRio
 
             try
             {
-                string csv = Intent.GetStringExtra("csvPath") ?? string.Empty;
-                _csvPath = csv;
+                _csvPath = Intent.GetStringExtra("csvPath") ?? string.Empty;
                 if (await ParseId(_csvPath) is string id)
                 {
                     this._Id = id;
                     tvID.Text = this._Id;
                 }
-                Log.Debug("Summary Activity", $"Measurement path: {csv}");
+                Log.Debug("Summary Activity", $"Measurement path: {_csvPath}");
             }
             catch (Exception)
             {
@@ -102,14 +101,13 @@ namespace TalvaRio
 
         async Task<string> ParseId(string csvPath)
         {
-            string path = csvPath;
             string header = "";
-            if (path is null || !File.Exists(path))
+            if (csvPath is null || !File.Exists(csvPath))
             {
                 Toast.MakeText(this, $"HR exception, file = null", ToastLength.Long).Show();
                 return "";
             }
-            using (var reader = new StreamReader(path, true))
+            using (var reader = new StreamReader(csvPath, true))
             {
                 while ((header = await reader.ReadLineAsync()) != null)
                 {
@@ -153,7 +151,7 @@ namespace TalvaRio
             {
                 Android.Util.Log.Debug("WearCommunicationService", $"OnMessageReceived() A message from the watch was received: {messageEvent.RequestId} {messageEvent.Path} {messageEvent.GetData().ToString()}");
                 RunOnUiThread(() => Toast.MakeText(this, $"Heartrate from the watch received! Parsing... ", ToastLength.Short).Show());
-                if (messageEvent.Path.Equals("/request-heart-rate") || messageEvent.Path.Equals("/hr-values"))
+                if (messageEvent.Path.Equals(StaticGoogleApiClass.RequestHeartRatePath) || messageEvent.Path.Equals(StaticGoogleApiClass.HRValuesPath))
                 {
                     ParseHeartRateToCSV parseHeartRateToCSV = new ParseHeartRateToCSV();
                     parseHeartRateToCSV.OnParseDataChanged += Parser_OnParseDataChanged;

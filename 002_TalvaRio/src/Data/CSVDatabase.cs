@@ -14,7 +14,7 @@ namespace TalvaRio.Data
     class CSVDatabase
     {
         string CommonPath;
-        string Extension;
+        string FileName;
         File _measurementFile;
 
         public CSVDatabase()
@@ -44,9 +44,9 @@ namespace TalvaRio.Data
             return true;
         }
 
-        public string InitFile(string path)
+        public string InitFile(string fileName)
         {
-            Extension = path;
+            FileName = fileName;
             File currentRecord = SetMeasurementFile();
             if (currentRecord != null)
                 return currentRecord.AbsolutePath;
@@ -79,11 +79,11 @@ namespace TalvaRio.Data
         {
             try
             {
-                File root = new File(CommonPath + File.Separator + Extension);
+                File root = new File(CommonPath + File.Separator + FileName);
                 //Create directories if they don't already exist
 
                 root.Mkdirs();
-                _measurementFile = new File(root.Path + File.Separator + Extension + ".csv");
+                _measurementFile = new File(root.Path + File.Separator + FileName + ".csv");
 
                 if (_measurementFile != null)
                     return _measurementFile;

@@ -22,12 +22,9 @@ namespace TalvaRio.Data
         {
             lock (locker)
             {
-                var name = database.Table<SettingsItem>()
+                return database.Table<SettingsItem>()
                             .DefaultIfEmpty(new SettingsItem())
                             .First(x => x.SettingsID == id);
-
-                
-                return name;
             }
         }
 
@@ -35,9 +32,7 @@ namespace TalvaRio.Data
         {
             lock (locker)
             {
-                var name = (from i in database.Table<SettingsItem>() select i).ToList();
-
-                return name;
+                return (from i in database.Table<SettingsItem>() select i).ToList();
             }
         }
 

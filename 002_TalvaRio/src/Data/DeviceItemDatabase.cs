@@ -23,9 +23,7 @@ namespace TalvaRio.Data
         {
             lock (locker)
             {
-                var name = (from i in database.Table<MCellDeviceItem>() select i).ToList();
-
-                return name;
+                return (from i in database.Table<MCellDeviceItem>() select i).ToList();
             }
         }
 
@@ -33,10 +31,7 @@ namespace TalvaRio.Data
         {
             lock (locker)
             {
-                var items = database.Table<MCellDeviceItem>();
-                var res = items.FirstOrDefault(x => x.DeviceID == id);
-
-                return res;
+                return database.Table<MCellDeviceItem>().FirstOrDefault(x => x.DeviceID == id);
             }
         }
 

@@ -22,9 +22,7 @@ namespace TalvaRio.Data
         {
             lock (locker)
             {
-                var name = (from i in database.Table<MeasurementItem>() select i).ToList();
-
-                return name;
+                return (from i in database.Table<MeasurementItem>() select i).ToList();
             }
         }
 
@@ -32,10 +30,7 @@ namespace TalvaRio.Data
         {
             lock (locker)
             {
-                var items = database.Table<MeasurementItem>();
-                var res = items.FirstOrDefault(x => x.MeasurementID == id);
-
-                return res;
+                return database.Table<MeasurementItem>().FirstOrDefault(x => x.MeasurementID == id);
             }
         }
 

@@ -22,9 +22,7 @@ namespace TalvaRio.Data
         {
             lock (locker)
             {
-                var items = (from i in database.Table<ProfileItem>() select i).ToList();
-
-                return items;
+                return (from i in database.Table<ProfileItem>() select i).ToList();
             }
         }
 
@@ -32,10 +30,7 @@ namespace TalvaRio.Data
         {
             lock (locker)
             {
-                var items = database.Table<ProfileItem>();
-                var item = items.FirstOrDefault(x => x.ProfileID == id);
-
-                return item;
+                return database.Table<ProfileItem>().FirstOrDefault(x => x.ProfileID == id);
             }
         }
 

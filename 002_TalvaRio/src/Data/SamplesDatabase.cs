@@ -23,18 +23,14 @@ namespace TalvaRio.Data
         {
             lock (locker)
             {
-                var items = (from i in database.Table<DataRowItem>() select i).ToList();
-
-                return items;
+                return (from i in database.Table<DataRowItem>() select i).ToList();
             }
         }
         public IEnumerable<DataRowItem> GetItems(int entry)
         {
             lock (locker)
             {
-                var items = database.Table<DataRowItem>().Where(i => i.MeasurementEntry.Equals(entry)).ToList();
-                
-                return items;
+                return database.Table<DataRowItem>().Where(i => i.MeasurementEntry.Equals(entry)).ToList();
             }
         }
 
@@ -42,10 +38,7 @@ namespace TalvaRio.Data
         {
             lock (locker)
             {
-                var items = database.Table<DataRowItem>();
-                var item = items.FirstOrDefault(x => x.DataRowItemID == id);
-
-                return item;
+                return database.Table<DataRowItem>().FirstOrDefault(x => x.DataRowItemID == id);
             }
         }
 

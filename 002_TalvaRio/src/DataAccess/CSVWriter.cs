@@ -14,15 +14,14 @@ namespace TalvaRio.DataAccess
 
         public string InitWriter(string fileName)
         {
-            string test = "";
             FileToWrite = new CSVDatabase();
             FileToWrite.SetCommonPath();
             //Write into directory
-            test = InitFile(fileName);
-            if ((test != null) && (test != "") && (FileToWrite != null))
+            string path = InitFile(fileName);
+            if ((path != null) && (path != "") && (FileToWrite != null))
                 IS_INITIALIZED = true;
 
-            return test;
+            return path;
         }
 
         public void InitWriterForLog()
@@ -37,8 +36,7 @@ namespace TalvaRio.DataAccess
         {
             if (FileToWrite != null)
             {
-                string ret = FileToWrite.InitFile(fileName);
-                return ret;
+                return FileToWrite.InitFile(fileName);
             }
             else
                 return "";
@@ -94,9 +92,7 @@ namespace TalvaRio.DataAccess
         {
             if (FileToWrite != null)
             {
-                string ret = "";
-                ret = FileToWrite.ReadLogFile();
-                return ret;
+                return FileToWrite.ReadLogFile();
             }
             else
                 return null;
@@ -106,9 +102,8 @@ namespace TalvaRio.DataAccess
         {
             if (FileToWrite != null)
             {
-                string ret = "";
                 FileToWrite.ClearLog();
-                return ret;
+                return "";
             }
             else
                 return null;

@@ -20,9 +20,7 @@ namespace TalvaRio.DataAccess
 
                 var docsFolder = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
 
-                var path = Path.Combine(docsFolder, sqliteFilename);
-
-                return path;
+                return Path.Combine(docsFolder, sqliteFilename);
             }
         }
 

@@ -19,9 +19,7 @@ namespace TalvaRio.DataAccess
                 var sqliteFilename = "zensaza_data_v" + MeasurementItem.VERSION + ".db";
 
                 var docsFolder = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
-                var path = Path.Combine(docsFolder, sqliteFilename);
-
-                return path;
+                return Path.Combine(docsFolder, sqliteFilename);
             }
         }
 

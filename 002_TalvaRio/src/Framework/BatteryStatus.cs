@@ -44,8 +44,7 @@ namespace TalvaRio.Framework {
                             int chargePlug = battery.GetIntExtra(BatteryManager.ExtraPlugged, -1);
                             bool usbCharge = chargePlug == (int)BatteryPlugged.Usb;
                             bool acCharge = chargePlug == (int)BatteryPlugged.Ac;
-                            bool wirelessCharge = false;
-                            wirelessCharge = chargePlug == (int)BatteryPlugged.Wireless;
+                            bool wirelessCharge = chargePlug == (int)BatteryPlugged.Wireless;
 
                             isCharging = usbCharge || acCharge || wirelessCharge;
 

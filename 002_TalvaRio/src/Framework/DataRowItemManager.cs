@@ -86,8 +86,7 @@ namespace TalvaRio.Framework {
         }
 
         public int StoreItem(DataRowItem item) {
-            int id = repository.SaveItem(item);
-            return id;
+            return repository.SaveItem(item);
         }
 
         public DataRowItem GetItem(int id) {

@@ -15,14 +15,13 @@ namespace TalvaRio.Framework {
         public event PatchDataEvent OnPatchDataChanged;
 
 
-        public Task<bool> Parse(string csvUrl, string data) {
+        public Task<bool> Parse(string csvPath, string data) {
             return Task.Run(() => {
                 try {
-                    if (csvUrl != null && File.Exists(csvUrl)) {
-                        Hashtable heartRates = new Hashtable();
-                        heartRates = ParseData(data);
+                    if (csvPath != null && File.Exists(csvPath)) {
+                        Hashtable heartRates = ParseData(data);
 
-                        string newfile = csvUrl.Replace(".csv", "_HR.csv");
+                        string newfile = csvPath.Replace(".csv", "_HR.csv");
                         if (File.Exists(newfile)) {
                             // Note that there is a "but" here !!!
                             // Since we will do this operation in a background thread it is entirely
@@ -31,11 +30,11 @@ namespace TalvaRio.Framework {
                             // and this try deleting the same file after the link between and patching
                             // offcourse, both operations might crach :-(
 
-                            if (newfile != csvUrl) {  // double check to be safe
+                            if (newfile != csvPath) {  // double check to be safe
                                 File.Delete(newfile);
                             }                            
                         }
-                        using (StreamReader sr = new StreamReader(csvUrl, true)) {
+                        using (StreamReader sr = new StreamReader(csvPath, true)) {
                             using (StreamWriter sw = File.AppendText(newfile)) {
                                 string line;
                                 int counter = 0;
@@ -59,7 +58,7 @@ namespace TalvaRio.Framework {
                                         sw.WriteLine(line);
                                     }
                                     if (OnPatchDataChanged != null) {
-                                        OnPatchDataChanged(this, new ProgressEventArgs("Patched: " + matches + " of " + heartRates.Count + " rows --" + (Math.Round(((double)matches / (double)heartRates.Count) * 100, 1)) + " %"));
+                                        OnPatchDataChanged(this, new ProgressEventArgs("Patched: " + matches + " of " + heartRates.Count + " rows --" + (Math.Round(((double)matches / heartRates.Count) * 100, 1)) + " %"));
                                     }
                                 }
                             }

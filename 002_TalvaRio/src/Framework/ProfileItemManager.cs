@@ -101,8 +101,7 @@ namespace TalvaRio.Framework {
         }
 
         public ProfileItem GetItem(int id) {
-            ProfileItem item = repository.GetItem(id);
-            return item;
+            return repository.GetItem(id);
         }
 
         public IList<ProfileItem> GetItems() {

@@ -64,8 +64,7 @@ namespace TalvaRio.Framework {
 
         public SettingsItem GetSettings() {
             repo = new SettingsItemRepository();
-            SettingsItem item = repo.GetItem();
-            return item;
+            return repo.GetItem();
         }
 
         public bool SetSettings(SettingsItem item) {

@@ -30,8 +30,7 @@ namespace TalvaRio.Framework {
 
         public long freeMemory() {
             var stat = new StatFs(Android.OS.Environment.DataDirectory.AbsolutePath);
-            var bytesAvailable = (long)stat.AvailableBlocksLong * (long)stat.BlockSizeLong;
-            return bytesAvailable;
+            return stat.AvailableBlocksLong * stat.BlockSizeLong;
         }
     }
 }

@@ -163,9 +163,7 @@ namespace TalvaRio.Framework.Bluetooth
 
                 }else if(connected[position] == false && position >= gattList.Count)
                 {
-                    bool retValue2 = Connect(position, context, startMCellMemoryStore);
-
-                    return retValue2;
+                    return Connect(position, context, startMCellMemoryStore);
                 }
             }
 
@@ -304,10 +302,7 @@ namespace TalvaRio.Framework.Bluetooth
                     gattList[index].WriteCharacteristic(c2);
 
 
-                    StringBuilder deviceNames = new StringBuilder();
-
-
-                    TalvaRio.Debug.Logger.WriteLog("Bytes wrote: " + String.Join((" ; "), commandBytes));
+                    TalvaRio.Debug.Logger.WriteLog("Bytes wrote: " + String.Join(" ; ", commandBytes));
                 }
         }
 
@@ -320,7 +315,7 @@ namespace TalvaRio.Framework.Bluetooth
 
                 connected[index] = true;
 
-                bool retValue = CheckBatteryLevel(index);
+                CheckBatteryLevel(index);
             }
         }
 
@@ -414,7 +409,7 @@ namespace TalvaRio.Framework.Bluetooth
 
         public static int GetHexVal(char hex)
         {
-            int val = (int)hex;
+            int val = hex;
             return val - (val < 58 ? 48 : 55);
         }
 

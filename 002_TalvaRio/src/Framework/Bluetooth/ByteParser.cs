@@ -14,7 +14,7 @@ namespace TalvaRio.Framework.Bluetooth
 
         internal void ParseMCell25HzData(byte[] receivedBytes, int index)
         {
-            int summary = 0;
+            int sum = 0;
             if (receivedBytes.Length >= 16)
             {
                 int[] adcValues = new int[8];
@@ -46,13 +46,13 @@ namespace TalvaRio.Framework.Bluetooth
                 adcValues[7] = val8;
                 foreach (int val in adcValues)
                 {
-                    summary += val;
+                    sum += val;
                 }
 
                 if (DataPackage != null)
                 {
 
-                    DataPackage(adcValues, summary, index, new EventArgs());
+                    DataPackage(adcValues, sum, index, new EventArgs());
                 }
             } // start/lap marker
             else if (receivedBytes[0] == 0x6F)

@@ -20,14 +20,10 @@ namespace TalvaRio.Framework.Bluetooth
         {
             base.OnScanResult(callbackType, result);
 
-            var name = result.ScanRecord.DeviceName;
-
             // get filtered data from scan result
-            var scanrecord = result.ScanRecord;
-
             if (NewDeviceFound != null)
             {
-                NewDeviceFound(scanrecord, result.Device.Address);
+                NewDeviceFound(result.ScanRecord, result.Device.Address);
             }
 
         }

@@ -412,7 +412,7 @@ namespace TalvaRio.Framework.ExerciseFunctions
                 byte[] commandPackage2 = mcellExtPar.CreateBytePackageWithExternalData(UIParams.DISTANCE_UI, UIParams.SPEED_UI, UIParams.ALTITUDE);
 
                 // Create Test Marker Package
-                byte[] commandPackage3 = new byte[16] { (byte)0x65, (byte)0x64, (byte)0x01, (byte)0x64, (byte)0x00, (byte)0xff, (byte)0xff, (byte)0xff, (byte)0xff, (byte)0xff, (byte)0xff, (byte)0xff, (byte)0xff, (byte)0xff, (byte)0xff, (byte)0x0d };
+                byte[] commandPackage3 = new byte[16] { 0x65, 0x64, 0x01, 0x64, 0x00, 0xff, 0xff, 0xff, 0xff, 0xff, 0xff, 0xff, 0xff, 0xff, 0xff, 0x0d };
 
 
                 // c) Write package to MCell device
@@ -420,12 +420,12 @@ namespace TalvaRio.Framework.ExerciseFunctions
 
                 BluetoothParent.SendCommand(commandPackage1, 0);
 
-                Android.Util.Log.Debug("bluetooth", "Sent to MCell: " + String.Join((";"), commandPackage1));
+                Android.Util.Log.Debug("bluetooth", "Sent to MCell: " + String.Join(";", commandPackage1));
                 Thread.Sleep(50);
 
                 BluetoothParent.SendCommand(commandPackage2, 0);
 
-                Android.Util.Log.Debug("bluetooth", "Sent to MCell: " + String.Join((";"), commandPackage2));
+                Android.Util.Log.Debug("bluetooth", "Sent to MCell: " + String.Join(";", commandPackage2));
 
             });
 
@@ -434,11 +434,9 @@ namespace TalvaRio.Framework.ExerciseFunctions
 
         public void AddMCellMarker(int indexOfConnectedDevice)
         {
-            byte[] commandPackage3 = BluetoothParent.VIDEO_MARKER_ADD;
+            BluetoothParent.SendCommand(BluetoothParent.VIDEO_MARKER_ADD, 0);
 
-            BluetoothParent.SendCommand(commandPackage3, 0);
-
-            Android.Util.Log.Debug("bluetooth", "Sent to MCell: " + String.Join((";"), commandPackage3));
+            Android.Util.Log.Debug("bluetooth", "Sent to MCell: " + String.Join(";", BluetoothParent.VIDEO_MARKER_ADD));
         }
 
 
