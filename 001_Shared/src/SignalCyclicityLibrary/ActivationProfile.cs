@@ -26,7 +26,7 @@ namespace CalculationBase.SignalCyclicityLibrary
                 double[] results = new double[6] { -1, -1, -1, -1, -1, -1 };
 
                 int count = 0;
-                foreach (var item in strides)
+                foreach (var item in strides.Take(strLbl.Length))
                 {
                     if (item.Count > 0)
                     {

@@ -32,7 +32,7 @@ namespace CalculationBase.SignalCyclicityLibrary
                     double[] arrayOfAverages2 = new double[6] { -1, -1, -1, -1, -1, -1 };
 
                     int count = 0;
-                    foreach (var item in strides)
+                    foreach (var item in strides.Take(strLbl.Length))
                     {
                         this.Calculate(item, strLbl[count]);
 

@@ -78,7 +78,7 @@ namespace CalculationBase.X_UtilsLibrary
 
             AmountAtContactPage =
                 AmountAtSwingPhase =
-                ContactDuration + -1;
+                ContactDuration = -1;
 
             HamsActivationFromStartInMs =
                 GluteusActivationFromStartInMs = -1;

@@ -823,7 +823,7 @@ namespace CalculationBase.X_UtilsLibrary
             {
                 if (strides[i].IsValidStride)
                 {
-
+                    breaker = false;
                     int passes = 0;
                     List<int> strideData = new List<int>();
                     for (int j = 0; j < strides[i].LengthInSamples; j++)
@@ -903,7 +903,7 @@ namespace CalculationBase.X_UtilsLibrary
                                 fittedSamples.Add((fittedSamples.Last() + fittedSamples.First()) / 2);
                             }
 
-                            normalizedList.Add(normals);
+                            normalizedList.Add(fittedSamples);
                             strides[i].NormalizedSamples = fittedSamples;
                         }
                     }

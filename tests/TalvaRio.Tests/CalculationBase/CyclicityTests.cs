@@ -12,23 +12,31 @@ namespace TalvaRio.Tests.CalculationBase
         public async Task ActivationProfile_GivesShareOfStrideBelowRelaxLevel()
         {
             var profile = new ActivationProfile();
-            string text = await profile.Calculate(await GaitData.Strides(new Strider()));
+            var strides = await GaitData.Strides(new Strider());
+            string text = await profile.Calculate(strides);
 
             Assert.Contains("LQ: " + profile.Cyef[0] + " %", text);
             Assert.All(profile.Cyef, share => Assert.InRange(share, 55, 75));
             Assert.Equal(profile.Cyef[0], profile.Cyef[1], 1.0);
+
+            strides.Add(strides[0]);
+            Assert.Equal(text, await profile.Calculate(strides));
         }
 
         [Fact]
         public async Task GluteusActivation_ComparesGlutesWithHams()
         {
             var activation = new GluteusActivation();
-            string text = await activation.Calculate(await GaitData.Strides(new Strider()));
+            var strides = await GaitData.Strides(new Strider());
+            string text = await activation.Calculate(strides);
 
             Assert.Contains("Gluteus activation left: " + activation.Results[4] + " %", text);
             Assert.InRange(activation.Results[0], 0.05, 0.95);
             Assert.Equal(activation.Results[0], activation.Results[1], 0.02);
             Assert.True(activation.Results[4] > 0);
+
+            strides.Add(strides[0]);
+            Assert.Equal(text, await activation.Calculate(strides));
         }
 
         [Fact]

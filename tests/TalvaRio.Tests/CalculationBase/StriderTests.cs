@@ -19,6 +19,7 @@ namespace TalvaRio.Tests.CalculationBase
             Assert.All(strides[0].Skip(1), stride => Assert.InRange(stride.LengthInSamples, 19, 21));
             Assert.All(strides[0].Where(s => s.IsValidStride), stride => Assert.Equal(100, stride.NormalizedSamples.Count));
             Assert.Equal(6 * 29, strider.GetNormalizedStrideChannels().Count);
+            Assert.Equal(strides.SelectMany(channel => channel.Select(stride => stride.NormalizedSamples)), strider.GetNormalizedStrideChannels());
             double[] frequency = strider.GetLastAnalysisFrequency();
             Assert.Equal(100, frequency[1]);
             Assert.Equal(0, frequency[4]);
