@@ -122,7 +122,7 @@ namespace TalvaRio
                 mCallback = (OnCallMeasurementStopListener)a;
                 mReconnectCallback = (OnCallReconnectListener)a;
             }
-            catch (Java.Lang.ClassCastException error)
+            catch (InvalidCastException error)
             {
                 throw new Java.Lang.ClassCastException("Exercise activity context must implement OnHeadlineSelectedListener" + error.Message);
             }

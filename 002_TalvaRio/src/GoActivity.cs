@@ -124,6 +124,7 @@ namespace TalvaRio
         /// </summary>
         protected override void OnDestroy()
         {
+            DisconnectConnectionEvents();
             mGoogleApi.DoOnDestroy();
             base.OnDestroy();
         }
@@ -310,6 +311,17 @@ namespace TalvaRio
             if (BluetoothParent.measurementGattCallback.Count > 3)
                 BluetoothParent.measurementGattCallback[3].MCELL_DISCONNECTED_EVENT -= MCell_Disconnected_Event;
 
+            if (BluetoothParent.measurementGattCallback.Count > 0)
+                BluetoothParent.DataParser[0].BatteryLevelPackage -= DataParser_BatteryLevelPackage;
+
+            if (BluetoothParent.measurementGattCallback.Count > 1)
+                BluetoothParent.DataParser[1].BatteryLevelPackage -= DataParser_BatteryLevelPackage;
+
+            if (BluetoothParent.measurementGattCallback.Count > 2)
+                BluetoothParent.DataParser[2].BatteryLevelPackage -= DataParser_BatteryLevelPackage;
+
+            if (BluetoothParent.measurementGattCallback.Count > 3)
+                BluetoothParent.DataParser[3].BatteryLevelPackage -= DataParser_BatteryLevelPackage;
 
         }
 
@@ -767,7 +779,7 @@ namespace TalvaRio
             if (address != null)
             {
                 StringBuilder deviceAddress = new StringBuilder();
-                for (int i = 0; i < address.MaxAddressLineIndex; i++)
+                for (int i = 0; i <= address.MaxAddressLineIndex; i++)
                 {
                     deviceAddress.AppendLine(address.GetAddressLine(i));
                 }

@@ -73,7 +73,7 @@ namespace TalvaRio
                          Android.Manifest.Permission.AccessCoarseLocation,
             Android.Manifest.Permission.AccessFineLocation};
 
-            if (CheckSelfPermission(Android.Manifest.Permission.BodySensors) == Android.Content.PM.Permission.Granted)
+            if (Array.TrueForAll(pms, permission => CheckSelfPermission(permission) == Android.Content.PM.Permission.Granted))
             {
                 Android.Util.Log.Debug("Permissions", "Sensors permission granted!");
                 Debug.Logger.WriteLog(DateTime.Now.ToString() + " - Sensors permission granted!");
@@ -94,7 +94,7 @@ namespace TalvaRio
                     {
                         RunOnUiThread(() =>
                         {
-                            Toast.MakeText(this, permissions.ToString(), ToastLength.Short).Show();
+                            Toast.MakeText(this, string.Join(", ", permissions), ToastLength.Short).Show();
 
                         });
 

@@ -190,7 +190,7 @@ public class StaticGoogleApiClass : Java.Lang.Object, INodeApiNodeListener, Goog
 
         var idAsBytes = encoding.GetBytes(id);
 
-        foreach (string node in Nodes)
+        foreach (string node in Nodes.ToList())
         {
             var result = await WearableClass.MessageApi.SendMessageAsync(mGoogleApiClient, node, StartActivityPath, idAsBytes);
             Log.Debug(Tag, "Message sent async!: " + result.Status.StatusCode);
@@ -204,7 +204,7 @@ public class StaticGoogleApiClass : Java.Lang.Object, INodeApiNodeListener, Goog
     public async void SendStopActivityMessage(string id)
     {
         byte[] bytes = Encoding.Default.GetBytes(id);
-        foreach (string node in Nodes)
+        foreach (string node in Nodes.ToList())
         {
             var result = await WearableClass.MessageApi.SendMessageAsync(mGoogleApiClient, node, StopActivityPath, bytes);
 
@@ -217,7 +217,7 @@ public class StaticGoogleApiClass : Java.Lang.Object, INodeApiNodeListener, Goog
 
     public async void SendDeleteDataMessage()
     {
-        foreach (string node in Nodes)
+        foreach (string node in Nodes.ToList())
         {
             var result = await WearableClass.MessageApi.SendMessageAsync(mGoogleApiClient, node, DeleteAllPath, new byte[0]);
 
@@ -238,7 +238,7 @@ public class StaticGoogleApiClass : Java.Lang.Object, INodeApiNodeListener, Goog
     public async void SendRequestHeartRateMessage(string id)
     {
         byte[] bytes = Encoding.Default.GetBytes(id);
-        foreach (string node in Nodes)
+        foreach (string node in Nodes.ToList())
         {
             var result = await WearableClass.MessageApi.SendMessageAsync(mGoogleApiClient, node, RequestHeartRatePath, bytes);
 
@@ -251,7 +251,7 @@ public class StaticGoogleApiClass : Java.Lang.Object, INodeApiNodeListener, Goog
 
     public async void SendBatteryStateMessage()
     {
-        foreach (string node in Nodes)
+        foreach (string node in Nodes.ToList())
         {
             var result = await WearableClass.MessageApi.SendMessageAsync(mGoogleApiClient, node, WearBatteryStatePath, new byte[0]);
 

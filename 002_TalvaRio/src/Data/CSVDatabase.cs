@@ -113,12 +113,14 @@ namespace TalvaRio.Data
                         fos.Write(stringToWrite.GetBytes());
                         if (appendLine)
                             fos.Write(separator.GetBytes());
-
-                        fos.Close();
                     }
                     catch (System.Exception writeEx)
                     {
                         string error = writeEx.ToString();
+                    }
+                    finally
+                    {
+                        fos.Close();
                     }
                 }
                 catch (System.Exception ex)

@@ -23,8 +23,9 @@ namespace TalvaRio.Data
             lock (locker)
             {
                 return database.Table<SettingsItem>()
+                            .Where(x => x.SettingsID == id)
                             .DefaultIfEmpty(new SettingsItem())
-                            .First(x => x.SettingsID == id);
+                            .First();
             }
         }
 

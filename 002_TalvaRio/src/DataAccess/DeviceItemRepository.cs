@@ -37,9 +37,9 @@ namespace TalvaRio.DataAccess
                 db = new DeviceItemDatabase(conn);
                 Console.WriteLine(DatabaseFilePath);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                var test = "";
+                Android.Util.Log.Debug("Status", ex.Message);
             }
         }
 

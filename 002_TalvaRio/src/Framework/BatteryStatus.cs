@@ -39,7 +39,7 @@ namespace TalvaRio.Framework {
                      using (IntentFilter ifilter = new IntentFilter(Intent.ActionBatteryChanged)) {
                         using (Intent battery = Android.App.Application.Context.RegisterReceiver(null, ifilter)) {
                             int status = battery.GetIntExtra(BatteryManager.ExtraStatus, -1);
-                            bool isCharging = status == (int)BatteryStat.Charging || status == (int)BatteryStat.Full;
+                            bool isCharging = status == (int)Android.OS.BatteryStatus.Charging || status == (int)Android.OS.BatteryStatus.Full;
 
                             int chargePlug = battery.GetIntExtra(BatteryManager.ExtraPlugged, -1);
                             bool usbCharge = chargePlug == (int)BatteryPlugged.Usb;
@@ -53,13 +53,13 @@ namespace TalvaRio.Framework {
                             }
 
                             switch (status) {
-                                case (int)BatteryStat.Charging:
+                                case (int)Android.OS.BatteryStatus.Charging:
                                     return BatteryStat.Charging;
-                                case (int)BatteryStat.Discharging:
+                                case (int)Android.OS.BatteryStatus.Discharging:
                                     return BatteryStat.Discharging;
-                                case (int)BatteryStat.Full:
+                                case (int)Android.OS.BatteryStatus.Full:
                                     return BatteryStat.Full;
-                                case (int)BatteryStat.NotCharging:
+                                case (int)Android.OS.BatteryStatus.NotCharging:
                                     return BatteryStat.NotCharging;
                             }
                         }

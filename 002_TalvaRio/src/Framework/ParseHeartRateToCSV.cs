@@ -87,7 +87,8 @@ namespace TalvaRio.Framework {
                         string hr = cols[1];
                         DateTime dt = new DateTime();
                         DateTime.TryParse(time, out dt);
-                        double doublehr = double.Parse(hr);
+                        if (!double.TryParse(hr, out double doublehr))
+                            continue;
 
                         if (!result.ContainsKey(dt)) {
                             result.Add(dt, doublehr);

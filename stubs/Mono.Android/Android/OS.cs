@@ -89,6 +89,15 @@ namespace Android.OS
         public const string ExtraPlugged = "plugged";
     }
 
+    public enum BatteryStatus
+    {
+        Unknown = 1,
+        Charging = 2,
+        Discharging = 3,
+        NotCharging = 4,
+        Full = 5,
+    }
+
     public enum BatteryPlugged
     {
         Ac = 1,

@@ -17,9 +17,9 @@ namespace TalvaRio.Tests.ErgoMobile
             File.WriteAllText(patched, "an earlier patch\n");
             var parser = new ParseHeartRateToCSV();
 
-            Assert.True(parser.Parse(csv, "20261201-101500\n" + start.AddSeconds(2) + ";90\n").Result);
+            Assert.True(parser.Parse(csv, "20261201-101500\ntime;bpm\n" + start.AddSeconds(2) + ";90\n").Result);
             Assert.DoesNotContain("an earlier patch", File.ReadAllText(patched));
-            Assert.False(parser.Parse(csv, start + ";ninety").Result);
+            Assert.Contains(start.AddSeconds(2) + ";;;;90;", File.ReadAllText(patched));
             Assert.False(parser.Parse(Path.Combine(Exercises, "missing.csv"), start + ";90").Result);
         }
 

@@ -105,7 +105,7 @@ namespace TalvaRio.Tests.ErgoMobile
             Assert.Contains("Device1Connection TextView \"Connection\" Green", Phone.MCellInRange("MCell-B", "aa:bb:cc:dd:ee:02", 50));
 
             Phone.Back();
-            Phone.Drop("MCell-B");
+            Assert.DoesNotContain("Reconnecting", Phone.Drop("MCell-B"));
             Assert.Contains("DeviceConnectingCountTxt TextView \"Connecting to 1 devices...\" Yellow", Phone.Tap("goButton"));
             Phone.Tap("RetryButton");
             int connects() => Regex.Matches(File.ReadAllText(Path.Combine(Exercises, "log.txt")), "MCell-B Connected!").Count;

@@ -16,6 +16,7 @@ namespace TalvaRio.Tests.ErgoMobile
             Assert.StartsWith("[MainActivity]", screen);
             Assert.Contains("textViewStartVersion TextView \"v1.0 (1) \"", screen);
             Assert.DoesNotContain("Permissions denied", screen);
+            Assert.Contains("toast: android.permission.BODY_SENSORS, android.permission.WRITE_EXTERNAL_STORAGE", screen);
             Assert.Contains("APP STARTED", File.ReadAllText(Path.Combine(Exercises, "log.txt")));
         }
 

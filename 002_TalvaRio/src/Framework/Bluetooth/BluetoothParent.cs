@@ -257,7 +257,7 @@ namespace TalvaRio.Framework.Bluetooth
         {
 
 
-            foreach (var item in gattList)
+            foreach (var item in gattList.Skip(index))
             {
                 measurementRunning[index] = false;
 

@@ -96,7 +96,7 @@ namespace TalvaRio.Framework.ExerciseFunctions
             catch (Exception)
             {
                 Android.Util.Log.Debug("err", "database init error!");
-                Toast.MakeText(context, "database init error!", ToastLength.Long);
+                Toast.MakeText(context, "database init error!", ToastLength.Long).Show();
             }
         }
 
@@ -443,28 +443,31 @@ namespace TalvaRio.Framework.ExerciseFunctions
 
         protected void SetMarkerToNextCSVRow(int markerType, string videoName, string Notes)
         {
-            _videoNameToCSV = videoName;
-            _notesToCSV = Notes;
-
-            switch (markerType)
+            lock (locker)
             {
-                case 0:
-                    _setLapMarkerToNextCSVRow = true;
-                    break;
-                case 1:
-                    _setVideoMarkerStartToNextCSVRow = true;                    
-                    break;
-                case 2:
-                    _setVideoMarkerEndToNextCSVRow = true;
-                    break;
-                case 3:
-                    _setOtherMarkerToNextCSVRow = true;
-                    break;
-                default:
-                    break;
-            }
+                _videoNameToCSV = videoName;
+                _notesToCSV = Notes;
+
+                switch (markerType)
+                {
+                    case 0:
+                        _setLapMarkerToNextCSVRow = true;
+                        break;
+                    case 1:
+                        _setVideoMarkerStartToNextCSVRow = true;                    
+                        break;
+                    case 2:
+                        _setVideoMarkerEndToNextCSVRow = true;
+                        break;
+                    case 3:
+                        _setOtherMarkerToNextCSVRow = true;
+                        break;
+                    default:
+                        break;
+                }
 
             
+            }
         }
 
 
@@ -472,43 +475,47 @@ namespace TalvaRio.Framework.ExerciseFunctions
         private bool _setVideoMarkerEndToNextCSVRow = false;
         private bool _setLapMarkerToNextCSVRow = false;
         private bool _setOtherMarkerToNextCSVRow = false;
+        private object locker = new object();
 
         private void WriteCSVRow(ElapsedEventArgs e)
         {
-            string markers = "";
-            string videoName = _videoNameToCSV;
-            string notes = _notesToCSV;
-
-            if (_setVideoMarkerStartToNextCSVRow)
+            lock (locker)
             {
-                markers = "video start";
-                _setVideoMarkerStartToNextCSVRow = false;
+                string markers = "";
+                string videoName = _videoNameToCSV;
+                string notes = _notesToCSV;
+
+                if (_setVideoMarkerStartToNextCSVRow)
+                {
+                    markers = "video start";
+                    _setVideoMarkerStartToNextCSVRow = false;
+                }
+
+                if (_setVideoMarkerEndToNextCSVRow)
+                {
+                    markers = "video end";
+                    _setVideoMarkerEndToNextCSVRow = false;
+                }
+
+                if (_setLapMarkerToNextCSVRow)
+                {
+                    markers = "lap";
+                    _setLapMarkerToNextCSVRow = false;
+                }
+
+                if (_setOtherMarkerToNextCSVRow)
+                {
+                    markers = "other";
+                    _setOtherMarkerToNextCSVRow = false;
+                }
+
+                string csvRow = e.SignalTime.ToString() + ";" + markers + ";" + videoName + ";" + notes + ";" + "hr;" + "lat;" + "lon;" + "alt;" + "spd;" + "\n";
+
+                mCsvWriter.WriteRow(csvRow);
+
+                _videoNameToCSV = "";
+                _notesToCSV = "";
             }
-
-            if (_setVideoMarkerEndToNextCSVRow)
-            {
-                markers = "video end";
-                _setVideoMarkerEndToNextCSVRow = false;
-            }
-
-            if (_setLapMarkerToNextCSVRow)
-            {
-                markers = "lap";
-                _setLapMarkerToNextCSVRow = false;
-            }
-
-            if (_setOtherMarkerToNextCSVRow)
-            {
-                markers = "other";
-                _setOtherMarkerToNextCSVRow = false;
-            }
-
-            string csvRow = e.SignalTime.ToString() + ";" + markers + ";" + videoName + ";" + notes + ";" + "hr;" + "lat;" + "lon;" + "alt;" + "spd;" + "\n";
-
-            mCsvWriter.WriteRow(csvRow);
-
-            _videoNameToCSV = "";
-            _notesToCSV = "";
         }
 
     }
