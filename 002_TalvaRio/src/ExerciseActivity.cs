@@ -83,7 +83,7 @@ namespace TalvaRio
         public void OnMessageReceived(IMessageEvent messageEvent)
         {
             Log.Debug("WearCommunicationService", "OnMessageReceived() A message from the watch was received: " + messageEvent.RequestId
-                 + " " + messageEvent.Path + " " + messageEvent.GetData().ToString());
+                 + " " + messageEvent.Path + " " + System.Text.Encoding.Default.GetString(messageEvent.GetData()));
         }
 
         protected override void OnDestroy()

@@ -272,6 +272,7 @@ public class StaticGoogleApiClass : Java.Lang.Object, INodeApiNodeListener, Goog
         {
             disposedValue = true;
         }
+        base.Dispose(disposing);
     }
 
     public new void Dispose()

@@ -149,10 +149,10 @@ namespace TalvaRio
         {
             try
             {
-                Android.Util.Log.Debug("WearCommunicationService", $"OnMessageReceived() A message from the watch was received: {messageEvent.RequestId} {messageEvent.Path} {messageEvent.GetData().ToString()}");
-                RunOnUiThread(() => Toast.MakeText(this, $"Heartrate from the watch received! Parsing... ", ToastLength.Short).Show());
+                Android.Util.Log.Debug("WearCommunicationService", $"OnMessageReceived() A message from the watch was received: {messageEvent.RequestId} {messageEvent.Path} {Encoding.Default.GetString(messageEvent.GetData())}");
                 if (messageEvent.Path.Equals(StaticGoogleApiClass.RequestHeartRatePath) || messageEvent.Path.Equals(StaticGoogleApiClass.HRValuesPath))
                 {
+                    RunOnUiThread(() => Toast.MakeText(this, $"Heartrate from the watch received! Parsing... ", ToastLength.Short).Show());
                     ParseHeartRateToCSV parseHeartRateToCSV = new ParseHeartRateToCSV();
                     parseHeartRateToCSV.OnParseDataChanged += Parser_OnParseDataChanged;
                     parseHeartRateToCSV.OnPatchDataChanged += Parser_OnPatchDataChanged;

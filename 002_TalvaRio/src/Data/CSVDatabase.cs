@@ -140,7 +140,7 @@ namespace TalvaRio.Data
                 try
                 {
                     StringBuffer str = new StringBuffer("");
-                    FileStream fIn = new FileStream(_measurementFile.ToString(), FileMode.Open);
+                    using FileStream fIn = new FileStream(_measurementFile.ToString(), FileMode.Open);
                     InputStreamReader isr = new InputStreamReader(fIn);
                     var bufferedReader = new BufferedReader(isr);
                     string line = bufferedReader.ReadLine();
@@ -172,11 +172,14 @@ namespace TalvaRio.Data
                     try
                     {
                         fos.Write(clear.GetBytes());
-                        fos.Close();
                     }
                     catch (System.Exception writeEx)
                     {
                         string error = writeEx.ToString();
+                    }
+                    finally
+                    {
+                        fos.Close();
                     }
                 }
             }

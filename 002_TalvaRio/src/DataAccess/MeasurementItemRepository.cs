@@ -36,8 +36,9 @@ namespace TalvaRio.DataAccess
                 db = new MeasurementItemDatabase(conn);
                 Console.WriteLine(DatabaseFilePath);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Android.Util.Log.Debug("Status", ex.Message);
             }
         }
 

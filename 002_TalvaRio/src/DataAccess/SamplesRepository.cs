@@ -34,8 +34,9 @@ namespace TalvaRio.DataAccess
                 var conn = new SQLiteConnection(DatabaseFilePath, true);
                 db = new SamplesDatabase(conn);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Android.Util.Log.Debug("Status", ex.Message);
             }
         }
 

@@ -31,7 +31,7 @@ namespace TalvaRio.DataAccess
             }
             catch (Exception ex)
             {
-                Console.Write("Status", ex.Message);
+                Android.Util.Log.Debug("Status", ex.Message);
             }
         }
 

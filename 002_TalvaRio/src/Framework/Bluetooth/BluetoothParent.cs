@@ -221,8 +221,6 @@ namespace TalvaRio.Framework.Bluetooth
 
                         Logger.WriteLog("Measurement start for device: " + gattList[index].Device.Name);
 
-                        measurementRunning[index] = true;
-
                         BluetoothGattCharacteristic CharacteristicMeasurement = gattList[index].GetService(MUSCLE_SERVICE_UUID).GetCharacteristic(MEASUREMENT_CHARACTERISTIC_UUID);
 
                         // subscribe client characteristics for notifications
@@ -232,6 +230,7 @@ namespace TalvaRio.Framework.Bluetooth
                         Descriptor.SetValue(NOTIFICATION_ENABLE);
                         gattList[index].WriteDescriptor(Descriptor);
 
+                        measurementRunning[index] = true;
 
                     }
                     else

@@ -322,7 +322,7 @@ namespace TalvaRio.Framework.ExerciseFunctions
             catch (Exception e)
             {
                 Android.Util.Log.Debug("err", "system timer init error!" + e.Message);
-                Toast.MakeText(this, "database init error!", ToastLength.Long);
+                Toast.MakeText(this, "database init error!", ToastLength.Long).Show();
             }
         }
 
@@ -434,7 +434,7 @@ namespace TalvaRio.Framework.ExerciseFunctions
 
         public void AddMCellMarker(int indexOfConnectedDevice)
         {
-            BluetoothParent.SendCommand(BluetoothParent.VIDEO_MARKER_ADD, 0);
+            BluetoothParent.SendCommand(BluetoothParent.VIDEO_MARKER_ADD, indexOfConnectedDevice);
 
             Android.Util.Log.Debug("bluetooth", "Sent to MCell: " + String.Join(";", BluetoothParent.VIDEO_MARKER_ADD));
         }
