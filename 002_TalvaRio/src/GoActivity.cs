@@ -444,7 +444,7 @@ namespace TalvaRio
                     BluetoothParent.NotifyConnection("", 0);
       
                 }
-                catch (Exception ex) { }
+                catch (Exception ex) { Log.Debug("Status", ex.Message); }
 
             }
             else if (BluetoothParent.devices.Count > 1 && name == BluetoothParent.devicesToConnect[1].Name)
@@ -457,7 +457,7 @@ namespace TalvaRio
                     BluetoothParent.NotifyConnection("", 1);
                       
                 }
-                catch (Exception ex) { }
+                catch (Exception ex) { Log.Debug("Status", ex.Message); }
             }
             else if (BluetoothParent.devices.Count > 2 && name == BluetoothParent.devicesToConnect[2].Name)
             {
@@ -468,7 +468,7 @@ namespace TalvaRio
                 {
                     BluetoothParent.NotifyConnection("", 2);
                 }
-                catch (Exception ex) { }
+                catch (Exception ex) { Log.Debug("Status", ex.Message); }
             }
             else if (BluetoothParent.devices.Count > 3 && name == BluetoothParent.devicesToConnect[3].Name)
             {
@@ -476,7 +476,7 @@ namespace TalvaRio
                 t0 = FindViewById<TextView>(Resource.Id.Device3Connection);
                 ll0 = FindViewById<LinearLayout>(Resource.Id.deviceItemFour);
                 try { BluetoothParent.NotifyConnection("", 3); }
-                catch (Exception ex) { }
+                catch (Exception ex) { Log.Debug("Status", ex.Message); }
             }
 
 
@@ -503,7 +503,7 @@ namespace TalvaRio
                     BluetoothParent.NotifyConnection("", 0);
                     
                 }
-                catch (Exception ex) { }
+                catch (Exception ex) { Log.Debug("Status", ex.Message); }
 
             }
             else if (BluetoothParent.devices.Count > 1 && name == BluetoothParent.devicesToConnect[1].Name)
@@ -516,7 +516,7 @@ namespace TalvaRio
                     BluetoothParent.NotifyConnection("", 1);
                                         
                 }
-                catch (Exception ex) { }
+                catch (Exception ex) { Log.Debug("Status", ex.Message); }
             }
             else if (BluetoothParent.devices.Count > 2 && name == BluetoothParent.devicesToConnect[2].Name)
             {
@@ -528,7 +528,7 @@ namespace TalvaRio
                     BluetoothParent.NotifyConnection("", 2);
             
                 }
-                catch (Exception ex) { }
+                catch (Exception ex) { Log.Debug("Status", ex.Message); }
             }
             else if (BluetoothParent.devices.Count > 3 && name == BluetoothParent.devicesToConnect[3].Name)
             {
@@ -540,7 +540,7 @@ namespace TalvaRio
                     BluetoothParent.NotifyConnection("", 3);
                                        
                 }
-                catch (Exception ex) { }
+                catch (Exception ex) { Log.Debug("Status", ex.Message); }
             }
 
 

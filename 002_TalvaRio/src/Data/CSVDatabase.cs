@@ -116,7 +116,7 @@ namespace TalvaRio.Data
                     }
                     catch (System.Exception writeEx)
                     {
-                        string error = writeEx.ToString();
+                        Log.Debug("CSVDatabase", writeEx.Message);
                     }
                     finally
                     {
@@ -125,7 +125,7 @@ namespace TalvaRio.Data
                 }
                 catch (System.Exception ex)
                 {
-                    string test = ex.Message;
+                    Log.Debug("CSVDatabase", ex.Message);
                 }
             }
 
