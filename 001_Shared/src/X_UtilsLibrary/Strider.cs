@@ -843,13 +843,11 @@ namespace CalculationBase.X_UtilsLibrary
                     {
                         if (strideData.Count < TimeNormalizationN)
                         {
-                            List<int> normals = new List<int>();
                             double[] y = new double[strideData.Count]; //Graph - Y values
                             int fitDiff = TimeNormalizationN - strideData.Count;
                             int y1 = 0; //Graph - Y values
                             foreach (int item in strideData)
                             {
-                                normals.Add(item);
                                 y[y1] = Convert.ToDouble(item);
                                 y1++;
                             }
